@@ -12,7 +12,6 @@ using Cabinet.Portable.Models;
 using System.Net.Http;
 using Newtonsoft.Json;
 using System;
-using Microsoft.Threading.Tasks;
 
 namespace Cabinet.Portable
 {

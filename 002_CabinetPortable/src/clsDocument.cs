@@ -10,8 +10,7 @@
  */
 using Cabinet.Portable.Models;
 using Cabinet.Portable.Models.Document;
-using Cabinet.Portable.Models.SearchIndex;
-using Cabinet.Portable.Models.TemplateModel.DocumentSegments;
+using static Cabinet.Portable.Models.TemplateModel.DocumentSegments;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using Cabinet.Portable.Enumerations;
+using static Cabinet.Portable.Enumerations;
 using Newtonsoft.Json;
 
 namespace Cabinet.Portable.Models

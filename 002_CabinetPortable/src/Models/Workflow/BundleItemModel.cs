@@ -3,7 +3,7 @@
  * document IDs. StatusID exposes the Status enum as its number. Only StatusValue raises
  * PropertyChanged, so a view bound to it updates when the status text is replaced.
  */
-using Cabinet.Portable.Enumerations;
+using static Cabinet.Portable.Enumerations;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

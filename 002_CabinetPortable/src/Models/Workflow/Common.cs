@@ -4,7 +4,7 @@
  * Setting DisplayValue also recomputes IsAutoPopulated, which has no setter of its own, so the two
  * always stay in step.
  */
-using Cabinet.Portable.Enumerations;
+using static Cabinet.Portable.Enumerations;
 using System;
 
 namespace Cabinet.Portable.Models.Workflow

@@ -4,7 +4,7 @@
  * gives every member a defined default, so the model is usable before any value is assigned.
  */
 using System.Collections.Generic;
-using Cabinet.Portable.Enumerations;
+using static Cabinet.Portable.Enumerations;
 
 namespace Cabinet.Portable.Models.Workflow
 {

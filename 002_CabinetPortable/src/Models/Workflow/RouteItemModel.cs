@@ -3,7 +3,7 @@
  * and whether it is a group, notes, a private-route flag, a destination type and a rule ID.
  * DestinationTypeID turns the enum into its number, so Group gives 1 and Rule gives 4.
  */
-using Cabinet.Portable.Enumerations;
+using static Cabinet.Portable.Enumerations;
 using System;
 
 namespace Cabinet.Portable.Models.Workflow

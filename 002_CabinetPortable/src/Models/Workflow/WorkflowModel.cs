@@ -8,7 +8,7 @@
  */
 using Newtonsoft.Json;
 using System;
-using Cabinet.Portable.Enumerations;
+using static Cabinet.Portable.Enumerations;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

@@ -2,7 +2,7 @@
  * Describes one send-to target of a given destination type, with its ID, key, name and
  * description.
  */
-using Cabinet.Portable.Enumerations;
+using static Cabinet.Portable.Enumerations;
 using System;
 
 namespace Cabinet.Portable.Models.Workflow
