@@ -169,18 +169,19 @@ namespace Cabinet.Portable
         }
 
         /// <summary>
-        /// Sends a DELETE with the token, cabinet ID and document ID in the query and no request
-        /// body, returning false when the error check flags the response.
+        /// Sends a DELETE with the token, cabinet ID, document ID and page number in the query and
+        /// no request body, returning false when the error check flags the response.
         /// </summary>
         public async Task<bool> DeleteDocumentPageInfoAsync(string CabinetServerURL, string Token, int CabinetID, int DocumentID, int PageNumber, string AnnotationXML)
         {
             HttpClient httpClient = new HttpClient();
 
-            string Url = string.Format("{0}/api/annotation?Token={1}&CabinetID={2}&DocumentID={3}",
+            string Url = string.Format("{0}/api/annotation?Token={1}&CabinetID={2}&DocumentID={3}&PageNumber={4}",
                                           CabinetServerURL,
                                           Uri.EscapeDataString(Token),
                                           CabinetID,
-                                          DocumentID);
+                                          DocumentID,
+                                          PageNumber);
 
             HttpResponseMessage response = await httpClient.DeleteAsync(new Uri(Url));
 

@@ -180,11 +180,8 @@ namespace Cabinet.Portable
             {
                 CurrentPosition += read;
                 output.Write(buffer, 0, read);
-                // The callback fires only when the running byte count is a multiple of 10. With
-                // full 16384-byte reads the totals are 16384, 32768, 49152, 65536 and 81920, so
-                // the first callback comes after the fifth chunk. A final callback at the end
-                // happens only if the total length is itself a multiple of 10.
-                if ((progressCallback != null) && ((CurrentPosition % 10) == 0))
+                // The callback fires after every chunk, so the last call reports the full length.
+                if (progressCallback != null)
                 {
                     progressCallback(CurrentPosition, TotalLength);
                 }

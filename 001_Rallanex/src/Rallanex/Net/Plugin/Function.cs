@@ -669,9 +669,9 @@ namespace Rallanex.Net.Plugin
                 Task<SessionModel> taskSessionModel = session.LoginAsync(cabinetURL, username, password, connectTo, "");
                 if (!string.IsNullOrWhiteSpace(taskSessionModel.Result.Token))
                 {
-                    // A token equal to the literal text "Login Failed" is treated as a rejection
-                    // and is not stored.
-                    if (taskSessionModel.Result.Token == "Login Failed")
+                    // The library answers a refused login with the token "LoginFailed"; it is
+                    // treated as a rejection and is not stored.
+                    if (taskSessionModel.Result.Token == "LoginFailed")
                     {
                         this.SetErrorMessage(PluginImplement.LOGON_FAIL, "Login Failed");  
                         return false;
