@@ -56,7 +56,7 @@ app.Map("GET", "/api/miscellaneous", c =>
     if (c.Q("Action") == "version") return Version().WebServiceVersion;
     if (c.Q("Action") != "all") throw new ApiError(400, "Unknown Action");
     c.RequireUser();
-    return Newtonsoft.Json.JsonConvert.SerializeObject(Version());
+    return Version();
 }, anonymous: true);
 app.Map("GET", "/api/miscellaneous/GetAll", c =>
 {
