@@ -114,7 +114,7 @@ namespace Rallanex.Net.Plugin
             chkManualTabSelected.Checked = cfg.manualTabSelected;
 
             txtCabinetURL.Leave += async (s, e) => await LoadDatabasesAsync();
-            Shown += async (s, e) => await LoadDatabasesAsync();
+            Load += async (s, e) => await LoadDatabasesAsync();
             btnLogin.Click += async (s, e) => await LoginAsync();
             cboCabinet.SelectedIndexChanged += async (s, e) => await LoadCabinetAsync();
             btnOK.Click += (s, e) => SaveChoices();
