@@ -50,7 +50,6 @@ namespace Rallanex.Net.Plugin
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
-            ClientSize = new System.Drawing.Size(440, 450);
 
             int top = 12;
             AddRow("Cabinet URL", txtCabinetURL, ref top);
@@ -79,6 +78,7 @@ namespace Rallanex.Net.Plugin
             btnCancel.SetBounds(353, top + 8, 75, 25);
             Controls.Add(btnOK);
             Controls.Add(btnCancel);
+            ClientSize = new System.Drawing.Size(440, top + 45);
             AcceptButton = btnOK;
             CancelButton = btnCancel;
 
@@ -149,6 +149,10 @@ namespace Rallanex.Net.Plugin
         private async Task LoadDatabasesAsync()
         {
             string connectTo = cboConnectTo.Text;
+            if (txtCabinetURL.Text.Trim() == "")
+            {
+                return;
+            }
             try
             {
                 DatabaseModel[] databases = await new clsDatabase().GetCabinetDatabasesAsync(txtCabinetURL.Text.Trim());
