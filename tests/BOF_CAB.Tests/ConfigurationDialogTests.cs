@@ -3,6 +3,7 @@
  * display, so these run under Xvfb; each test drives the dialog on its own UI thread.
  */
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
@@ -18,17 +19,35 @@ public class ConfigurationDialogTests : IClassFixture<CabinetServerFixture>
         URL = server.URL;
     }
 
-    private static void OnUiThread(Action test)
+    /// <summary>
+    /// One UI thread for every dialog test: Mono's WinForms posts await continuations to the
+    /// thread that first used them, so that thread has to live on.
+    /// </summary>
+    private static readonly BlockingCollection<Action> uiWork = StartUiThread();
+
+    private static BlockingCollection<Action> StartUiThread()
     {
-        Exception failure = null;
+        BlockingCollection<Action> queue = new BlockingCollection<Action>();
         Thread thread = new Thread(() =>
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            try { test(); } catch (Exception e) { failure = e; }
+            foreach (Action work in queue.GetConsumingEnumerable()) work();
         });
+        thread.IsBackground = true;
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
-        thread.Join();
+        return queue;
+    }
+
+    private static void OnUiThread(Action test)
+    {
+        Exception failure = null;
+        ManualResetEvent done = new ManualResetEvent(false);
+        uiWork.Add(() =>
+        {
+            try { test(); } catch (Exception e) { failure = e; } finally { done.Set(); }
+        });
+        done.WaitOne();
         if (failure != null) throw new Exception(failure.Message, failure);
     }
 
