@@ -33,5 +33,6 @@ int documentID = await documents.AddDocumentAsync(url, token, 1, folderID, 1, 1,
 Console.WriteLine("DocumentID: " + documentID);
 
 Stream download = await documents.DownloadDocumentAsync(url, token, await documents.GetDocumentAsync(url, token, 1, documentID), (position, total) => Console.WriteLine("Downloaded " + position + " of " + total));
+Console.WriteLine("Download: " + download.Length + " bytes");
 Stream preview = await new clsPreview().GetDocumentPreviewPageAsync(url, token, 1, documentID, 1, null);
 Console.WriteLine("Preview: " + preview.Length + " bytes of JPEG");

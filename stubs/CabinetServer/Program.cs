@@ -177,6 +177,7 @@ Folder Relocate(Call c, bool copy)
             moved.DocumentID = c.Store.NewID();
             if (!c.Bool("KeepSourceRetentionForDocuments")) moved.RetentionID = 0;
             c.Store.Files[moved.DocumentID] = new List<byte[]>(c.Store.Files[document.DocumentID]);
+            c.Store.Keywords[moved.DocumentID] = new List<string>(c.Store.Keywords[document.DocumentID]);
             c.Store.Documents.Add(moved);
         }
         moved.CabinetID = destination;
