@@ -57,7 +57,7 @@ namespace Rallanex.Net.Plugin
             AddRow("User name", txtUsername, ref top);
             AddRow("Password", txtPassword, ref top);
             txtPassword.UseSystemPasswordChar = true;
-            AddButton("Login", btnLogin, 150, ref top);
+            AddButton("Login", btnLogin, ref top);
             lblStatus.Name = "lblStatus";
             lblStatus.SetBounds(12, top, 416, 20);
             Controls.Add(lblStatus);
@@ -68,8 +68,8 @@ namespace Rallanex.Net.Plugin
             AddRow("Folder index field", cboFolderIndexField, ref top);
             AddRow("Tab index field", cboTabIndexField, ref top);
             AddRow("Document name", txtDocumentName, ref top);
-            AddButton("Create new folder", chkCreateNewFolder, 150, ref top);
-            AddButton("Tab from scanned field", chkManualTabSelected, 150, ref top);
+            AddButton("Create new folder", chkCreateNewFolder, ref top);
+            AddButton("Tab from scanned field", chkManualTabSelected, ref top);
             btnOK.Text = "OK";
             btnOK.Name = "btnOK";
             btnOK.SetBounds(272, top + 8, 75, 25);
@@ -133,11 +133,11 @@ namespace Rallanex.Net.Plugin
             top += 30;
         }
 
-        private void AddButton(string caption, ButtonBase control, int left, ref int top)
+        private void AddButton(string caption, ButtonBase control, ref int top)
         {
             control.Text = caption;
             control.Name = caption.Replace(" ", "");
-            control.SetBounds(left, top, 200, 25);
+            control.SetBounds(150, top, 200, 25);
             Controls.Add(control);
             top += 30;
         }
