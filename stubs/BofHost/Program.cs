@@ -3,9 +3,10 @@
  * the scanner's part and no more:
  *   configure PROFILE KEY...  registers the scan's index keys, opens the plug-in's dialog and on OK
  *                             writes the plug-in's settings to PROFILE.
- *   scan PROFILE BATCHDIR     loads the settings and runs one batch: each folder of BATCHDIR is a
- *                             document, its PDFs are the scanned output and its index.txt holds
- *                             KEY=VALUE index values.
+ *   scan PROFILE BATCHDIR...  loads the plug-in once and runs each BATCHDIR as a batch: each of
+ *                             its folders is a document, its PDFs are the scanned output and its
+ *                             index.txt holds KEY=VALUE index values. A file named ABORT in a
+ *                             document's folder stands for the operator aborting the batch there.
  * The plug-in builds paths with backslashes, so it runs under Mono with MONO_IOMAP=all.
  */
 using System;
@@ -59,16 +60,22 @@ namespace BofHost
             {
                 return Configure(args[1], args.Skip(2)) ? 0 : 1;
             }
-            if (args.Length == 3 && args[0] == "scan")
+            if (args.Length >= 3 && args[0] == "scan")
             {
                 string output = Path.Combine(Path.GetTempPath(), "BofHostOutput");
                 Directory.CreateDirectory(output);
                 using (Adapter adapter = new Adapter(output, Console.Out))
                 {
-                    return Scan(new PluginImplement(), File.ReadAllBytes(args[1]), args[2], adapter, Console.Out).All(r => r) ? 0 : 1;
+                    PluginImplement plugin = new PluginImplement();
+                    bool ok = true;
+                    foreach (string batch in args.Skip(2))
+                    {
+                        ok &= Scan(plugin, File.ReadAllBytes(args[1]), batch, adapter, Console.Out).All(r => r);
+                    }
+                    return ok ? 0 : 1;
                 }
             }
-            Console.WriteLine("usage: BofHost configure PROFILE KEY... | BofHost scan PROFILE BATCHDIR");
+            Console.WriteLine("usage: BofHost configure PROFILE KEY... | BofHost scan PROFILE BATCHDIR...");
             return 2;
         }
 
@@ -141,6 +148,11 @@ namespace BofHost
                     plugin.SetFilePathName(BOFAPI_CHANNEL.BOFAPI_CHANNEL_ALL, path);
                     IMAGE_INFO info = new IMAGE_INFO();
                     plugin.AddImageFile(path, ref info);
+                }
+                if (File.Exists(Path.Combine(documents[i], "ABORT")))
+                {
+                    log.WriteLine("AbortProcess");
+                    plugin.AbortProcess();
                 }
                 note("EndProcess(document " + Path.GetFileName(documents[i]) + ")", plugin.EndProcess(BOFAPI_LEVEL.LEVEL_DOCUMENT));
             }

@@ -1,12 +1,14 @@
 /*
  * P2: the configuration dialog CFGUI against the Cabinet server stand-in. WinForms needs a
- * display, so these run under Xvfb; each test drives the dialog on its own UI thread.
+ * display, so these run under Xvfb; the tests drive the dialog on one shared UI thread.
  */
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Cabinet.Portable.Models;
 using Rallanex.Net.Plugin;
 using Xunit;
 
@@ -95,8 +97,9 @@ public class ConfigurationDialogTests : IClassFixture<CabinetServerFixture>
             cabinet.SelectedIndex = 0;
             ComboBox tab = Find<ComboBox>(dialog, "Tab");
             ComboBox folderIndex = Find<ComboBox>(dialog, "Cabinetfolderindex");
-            Until(() => tab.Items.Count == 3 && folderIndex.Items.Count == 3);
-            tab.SelectedIndex = 2;
+            Until(() => tab.Items.Count > 0 && folderIndex.Items.Count == 3);
+            Assert.Equal(new[] { "Scans", "Letters" }, tab.Items.Cast<TabModel>().Select(t => t.Name));
+            tab.SelectedIndex = 1;
             folderIndex.Text = "Customer";
             Find<ComboBox>(dialog, "Folderindexfield").Text = "Customer";
             Find<ComboBox>(dialog, "Tabindexfield").Text = "Tab";
@@ -106,7 +109,7 @@ public class ConfigurationDialogTests : IClassFixture<CabinetServerFixture>
 
             Assert.Equal(DialogResult.OK, dialog.DialogResult);
             ConfigData config = dialog.cfgData;
-            Assert.Equal(new object[] { URL, "CabinetMain", "admin", "admin123", 1, 0, "Letters", 2, 2 },
+            Assert.Equal(new object[] { URL, "CabinetMain", "admin", "admin123", 1, 0, "Letters", 2, 1 },
                 new object[] { config.cabinetURL, config.ConnectTo, config.username, config.password, config.cabinetID, config.cabinetListIndex, config.actualTabName, config.tabID, config.tabListIndex });
             Assert.Equal(new object[] { "Customer", "Customer", "Tab", "<Invoice><Customer>", true, false },
                 new object[] { config.cabinetFolderIndex, config.folderIndexField, config.tabIndexField, config.documentName, config.createNewFolder, config.manualTabSelected });
@@ -115,7 +118,7 @@ public class ConfigurationDialogTests : IClassFixture<CabinetServerFixture>
             CFGUI again = Open(config);
             Find<Button>(again, "Login").PerformClick();
             ComboBox restoredTab = Find<ComboBox>(again, "Tab");
-            Until(() => restoredTab.SelectedIndex == 2);
+            Until(() => restoredTab.SelectedIndex == 1);
             Assert.Equal(0, Find<ComboBox>(again, "Cabinet").SelectedIndex);
             Assert.Equal("Customer", Find<ComboBox>(again, "Cabinetfolderindex").Text);
             again.Close();

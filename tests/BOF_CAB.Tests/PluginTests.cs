@@ -48,17 +48,17 @@ public class PluginTests : IClassFixture<CabinetServerFixture>, IDisposable
     }
 
     /// <summary>
-    /// A batch folder: one folder per document with its PDFs and index.txt.
+    /// A batch folder: one folder per document with its PDFs, index.txt and an ABORT marker.
     /// </summary>
     private string Batch(params string[][] documents)
     {
-        string batch = Path.Combine(work, "batch");
+        string batch = Path.Combine(work, Guid.NewGuid().ToString("N"));
         for (int i = 0; i < documents.Length; i++)
         {
             string folder = Path.Combine(batch, "doc" + (i + 1));
             Directory.CreateDirectory(folder);
             File.WriteAllLines(Path.Combine(folder, "index.txt"), documents[i].Where(l => l.Contains("=")));
-            foreach (string pdf in documents[i].Where(l => l.EndsWith(".pdf")))
+            foreach (string pdf in documents[i].Where(l => l.EndsWith(".pdf") || l == "ABORT"))
             {
                 File.WriteAllText(Path.Combine(folder, pdf), "%PDF-1.4\n1 0 obj <</Type /Page>> endobj\n%%EOF\n");
             }
@@ -91,6 +91,37 @@ public class PluginTests : IClassFixture<CabinetServerFixture>, IDisposable
         Assert.Equal(new[] { "B-201Globex", "B-201Globex", "B-202Globex" }, uploaded.Select(d => d.Title));
         // TempFolder is emptied after each document and removed at batch end.
         Assert.False(Directory.Exists(Path.Combine(output, "TempFolder")));
+    }
+
+    [Fact]
+    public void AbortedBatchUploadsNothingAndTheNextBatchLands()
+    {
+        PluginImplement plugin = new PluginImplement();
+        using (Adapter adapter = new Adapter(Path.Combine(work, "out"), log))
+        {
+            Program.Scan(plugin, Profile(Config()), Batch(new[] { "Customer=ACME", "Invoice=X-1", "1.pdf", "ABORT" }), adapter, log);
+            Assert.True(Program.Scan(plugin, Profile(Config()), Batch(new[] { "Customer=ACME", "Invoice=X-2", "1.pdf" }), adapter, log).All(r => r));
+        }
+        List<string> titles = Documents(1, 1).Select(d => d.Title).ToList();
+        Assert.DoesNotContain("X-1ACME", titles);
+        Assert.Contains("X-2ACME", titles);
+    }
+
+    [Fact]
+    public void FolderIsFoundAmongMoreThanOnePage()
+    {
+        string token = new clsSession().LoginAsync(URL, "admin", "admin123", "CabinetMain").Result.Token;
+        for (int i = 0; i < 60; i++)
+        {
+            new clsFolder().AddFolderAsync(URL, token, new Cabinet.Portable.Models.FolderCreateEditModel { CabinetID = 1, Indexes = new List<string> { "1|AAA " + i } }).Wait();
+        }
+        ConfigData config = Config();
+        config.createNewFolder = true;
+        using (Adapter adapter = new Adapter(Path.Combine(work, "out"), log))
+        {
+            Assert.True(Scan(config, Batch(new[] { "Customer=ACME", "Invoice=P-1", "1.pdf" }), adapter).All(r => r));
+        }
+        Assert.Equal(1, Assert.Single(new clsFolder().GetFoldersAsync(URL, token, default(System.Threading.CancellationToken), 1, "ACME").Result).FolderID);
     }
 
     [Fact]

@@ -237,7 +237,8 @@ namespace Rallanex.Net.Plugin
                 }
                 cboCabinetFolderIndex.Text = folderIndex;
                 cboTab.Items.Clear();
-                cboTab.Items.AddRange(await new clsTab().GetTabsAsync(url, Token, cabinet.CabinetID));
+                // "All" (TabID 0) is clsTab's own entry for viewing; no document can be filed there.
+                cboTab.Items.AddRange(Array.FindAll(await new clsTab().GetTabsAsync(url, Token, cabinet.CabinetID), t => t.TabID != 0));
                 if (cabinet.CabinetID == cfgData.cabinetID && cfgData.tabListIndex >= 0 && cfgData.tabListIndex < cboTab.Items.Count)
                 {
                     cboTab.SelectedIndex = cfgData.tabListIndex;

@@ -206,8 +206,9 @@ namespace Rallanex.Net.Plugin
         /// </summary>
         public ConfigData config;
         /// <summary>
-        /// ClearIndexKey sets this once to the TempFolder path with a trailing backslash.
-        /// GetFilePathName relies on that backslash when it appends a file name.
+        /// ClearIndexKey sets this to the TempFolder path with a trailing backslash, and
+        /// DeleteDirectory sets it back to null once the folder is gone, so the next batch
+        /// creates it again. GetFilePathName relies on that backslash when it appends a file name.
         /// </summary>
         private string strOutputFolder; // user-defined output folder
         private string strCurrentProcessFile; // Current batch file name
@@ -626,6 +627,7 @@ namespace Rallanex.Net.Plugin
                         // The counter restarts at 1 for each batch even when login failed. The
                         // false result still goes back to the host.
                         nImageCount = 1;
+                        abortProcess = false;
 
                         break;
 
@@ -727,10 +729,9 @@ namespace Rallanex.Net.Plugin
                 int cabinetID = config.cabinetID;
                 CancellationToken cancellationToken = default(CancellationToken);
                 clsFolder clsFolder = new clsFolder();
-                // Only the folders returned by this one call are examined, and the numeric and
-                // empty arguments are passed as they stand. A default CancellationToken means the
-                // request cannot be cancelled.
-                Task<List<FolderModel>> taskFolderModel = clsFolder.GetFoldersAsync(config.cabinetURL, this.Token, cancellationToken, cabinetID, "", 1, 50, -1, "");
+                // Only the folders returned by this one call, those holding the scanned value,
+                // are examined. A default CancellationToken means the request cannot be cancelled.
+                Task<List<FolderModel>> taskFolderModel = clsFolder.GetFoldersAsync(config.cabinetURL, this.Token, cancellationToken, cabinetID, indexValue, 1, 50, -1, "");
 
 
                 foreach (var item in taskFolderModel.Result)
@@ -958,7 +959,7 @@ namespace Rallanex.Net.Plugin
                         tabID = getTabID(config.actualTabName, cabinetID);
                         if (-1 == tabID)
                         {
-                            string err = String.Format("Create new tab named {0} failed", item.strIndexValue);
+                            string err = String.Format("Create new tab named {0} failed", config.actualTabName);
                             this.SetErrorMessage(PluginImplement.GET_TAB_ID_FAIL, err);
                             success = false;
                             return success;
@@ -1093,6 +1094,7 @@ namespace Rallanex.Net.Plugin
                 // Directory.Delete without recursion needs an empty folder, so the files go first.
                 // A subfolder or an undeletable file throws and is reported as DELETE_FILE_FAIL.
                 Directory.Delete(path);
+                strOutputFolder = null;
                 return true;
             }
             catch (Exception e)
@@ -1145,8 +1147,9 @@ namespace Rallanex.Net.Plugin
                 // result is returned.
                 case BOFAPI_LEVEL.LEVEL_DOCUMENT:
 
-                    //Here push files into the cabinet
-                    rtn = uploadFiles();
+                    //Here push files into the cabinet, unless the batch was aborted
+                    if (!abortProcess)
+                        rtn = uploadFiles();
 
                     //we don't delete the director here, so we can push image files into the cabinet
                     //Need to clear these image which have been uploaded into the cabinet each time we end the document.
@@ -1170,7 +1173,7 @@ namespace Rallanex.Net.Plugin
         /// </summary>
         public void AbortProcess()
         {
-
+            abortProcess = true;
         }
         /// <summary>
         ///  BOF adapter calls this function to know what file types the plugin supports
