@@ -77,7 +77,7 @@ namespace Cabinet.Portable
 			// NullReferenceException.
 			if (SortOnColumn.Trim() != "")
 			{
-				_args.Append(string.Format("&SortOnColumn={0}", SortOnColumn));
+				_args.Append(string.Format("&SortOnColumn={0}", Uri.EscapeDataString(SortOnColumn)));
 			}
 
 			HttpClient _client = new HttpClient();

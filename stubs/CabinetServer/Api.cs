@@ -80,12 +80,16 @@ public static class Api
             else
                 call.Body = await new StreamReader(ctx.Request.Body).ReadToEndAsync();
             object result;
+            string json = null;
             try
             {
+                // Replies are serialised here, inside the lock, as a lazy query reads the store
+                // and may throw its ApiError only while it is enumerated.
                 lock (store)
                 {
                     if (!anonymous) call.RequireUser();
                     result = handler(call);
+                    if (!(result is IResult)) json = JsonConvert.SerializeObject(result);
                 }
             }
             catch (ApiError e)
@@ -93,6 +97,7 @@ public static class Api
                 ctx.Response.StatusCode = e.Status;
                 if (e.Status == 500 && e.Message != "InvalidTokenException")
                     ctx.Response.Headers["cabineterror"] = e.Message;
+                ctx.Response.ContentLength = System.Text.Encoding.UTF8.GetByteCount(e.Message);
                 await ctx.Response.WriteAsync(e.Message);
                 return;
             }
@@ -102,7 +107,7 @@ public static class Api
                 return;
             }
             ctx.Response.ContentType = "application/json";
-            await ctx.Response.WriteAsync(JsonConvert.SerializeObject(result));
+            await ctx.Response.WriteAsync(json);
         });
     }
 }

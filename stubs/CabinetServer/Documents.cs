@@ -8,6 +8,7 @@ using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using Cabinet.Portable.Models;
 using Cabinet.Portable.Models.Document;
+using Newtonsoft.Json;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.PixelFormats;
 using static Cabinet.Portable.Models.TemplateModel.DocumentSegments;
@@ -64,8 +65,11 @@ public static class Documents
             case "checkindocument":
                 DocumentModel doc = c.Store.Document(c.Int("CabinetID"), c.Int("DocumentID"));
                 if (doc.IsLocked && doc.LockUserID != c.User.UserID) throw new ApiError(500, "Document is checked out by " + doc.LockUserName);
+                ExtensionModel extension = c.Store.Extensions.FirstOrDefault(e => e.Extension == c.Q("FileExtension")) ?? throw ApiError.NotFound("Extension " + c.Q("FileExtension"));
                 byte[] bytes = Upload(c);
                 c.Store.Files[doc.DocumentID].Add(bytes);
+                doc.ExtensionID = extension.ExtensionID;
+                doc.ExtensionName = extension.Extension;
                 doc.HasVersions = true;
                 doc.FileSize = bytes.Length;
                 doc.FileSizeFormatted = bytes.Length + " bytes";
@@ -146,7 +150,8 @@ public static class Documents
             _ => d => d.Title
         };
         List<DocumentModel> all = (sort.Length > 1 && sort[1] == "desc" ? documents.OrderByDescending(key) : documents.OrderBy(key)).ToList();
-        List<DocumentModel> page = all.Skip((pageNumber - 1) * pageSize).Take(pageSize).ToList();
+        // The page holds copies, so its counts stay out of the stored documents.
+        List<DocumentModel> page = all.Skip((pageNumber - 1) * pageSize).Take(pageSize).Select(d => JsonConvert.DeserializeObject<DocumentModel>(JsonConvert.SerializeObject(d))).ToList();
         for (int i = 0; i < page.Count; i++)
         {
             page[i].row_number = (pageNumber - 1) * pageSize + i + 1;
@@ -214,7 +219,7 @@ public static class Documents
                     DocumentVersionNumber = c.Store.Files[d.DocumentID].Count.ToString(), Extension = d.ExtensionName, ExtensionID = d.ExtensionID.ToString(),
                     FileSize = d.FileSize.ToString(), FormattedFileSize = d.FileSizeFormatted, FolderID = d.FolderID.ToString(),
                     DefaultFolderName = c.Store.FolderRow(c.Store.Folder(d.CabinetID, d.FolderID)).DefaultFolderName,
-                    HasChildren = c.Store.Documents.Any(x => x.ParentID == d.DocumentID.ToString()).ToString(), IsLocked = d.IsLocked.ToString(),
+                    HasChildren = c.Store.Documents.Any(x => !x.IsDeleted && x.ParentID == d.DocumentID.ToString()).ToString(), IsLocked = d.IsLocked.ToString(),
                     ManagerID = d.ManagerID.ToString(), ManagerName = d.ManagerName, ParentID = d.ParentID, RepositoryID = cabinet.RepositoryID.ToString(),
                     RepositoryName = cabinet.RepositoryName, TabID = d.TabID.ToString(), TabName = d.TabName, TemplateID = d.TemplateID.ToString(),
                     SecurityID = d.SecurityID.ToString(), SecurityName = d.SecurityName, RetentionID = d.RetentionID.ToString(), RetentionName = d.RetentionName,
@@ -351,9 +356,8 @@ public static class Documents
         app.Map("DELETE", "/api/annotation", c =>
         {
             DocumentModel d = Live(c);
-            int page = c.Int("PageNumber", 0);
-            // Without PageNumber every page's annotation of the document goes.
-            return c.Store.Annotations.RemoveAll(a => a.DocumentID == d.DocumentID && a.CabinetID == d.CabinetID && (page == 0 || a.PageNumber == page));
+            int page = c.Int("PageNumber");
+            return c.Store.Annotations.RemoveAll(a => a.DocumentID == d.DocumentID && a.CabinetID == d.CabinetID && a.PageNumber == page);
         });
 
         // --- Notes (L15) ---

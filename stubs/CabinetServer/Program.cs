@@ -42,7 +42,7 @@ app.Map("PUT", "/api/user/ChangePassword", c =>
     user.Password = c.Q("NewPassword");
     return true;
 }, anonymous: true);
-app.Map("GET", "/api/Miscellaneous/GetLinkHandle", c => "LNK-" + c.Q("Token").Substring(0, 8) + "-" + c.User.UserID);
+app.Map("GET", "/api/Miscellaneous/GetLinkHandle", c => Results.Text("LNK-" + c.Q("Token").Substring(0, 8) + "-" + c.User.UserID));
 
 // --- Server info (L2) ---
 VersionModel Version() => new VersionModel

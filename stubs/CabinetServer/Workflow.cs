@@ -68,9 +68,10 @@ public static class Workflow
     }
 
     /// <summary>
-    /// Routes an item to a user, a group, its originator, or files it back into the cabinet.
+    /// Routes an item to a user, a group, its originator, or files it back into the cabinet. A
+    /// status given is set before the trace row is written, unless the item was filed.
     /// </summary>
-    static void MoveTo(Call c, WorkflowModel item, int sendToID, WorkflowDestinationType type, TraceAction action, string remarks)
+    static void MoveTo(Call c, WorkflowModel item, int sendToID, WorkflowDestinationType type, TraceAction action, string remarks, Status? status = null)
     {
         int fromID = item.CurrentID;
         bool fromGroup = item.IsGroup;
@@ -89,6 +90,7 @@ public static class Workflow
             item.IsGroup = type == WorkflowDestinationType.Group;
             item.CurrentUserName = item.ToUserName = Name(c.Store, sendToID, item.IsGroup);
             item.CurrentDateTime = DateTime.Now;
+            item.Status = status ?? item.Status;
         }
         Trace(c, item, action, remarks, fromID, fromGroup);
     }
@@ -106,6 +108,7 @@ public static class Workflow
 
     /// <summary>
     /// A new item for a document or folder, sitting with the signed-in user until it is moved.
+    /// The route adds it to the store only once it is routed, so a refused route leaves none.
     /// </summary>
     static WorkflowModel Start(Call c, RouteItemModel m, WorkFlowType type, string title)
     {
@@ -131,7 +134,6 @@ public static class Workflow
             item.Extension = d.ExtensionName;
             item.FileSize = d.FileSize;
         }
-        c.Store.WorkItems.Add(item);
         return item;
     }
 
@@ -180,7 +182,11 @@ public static class Workflow
         app.Map("GET", "/api/workflow/GetWorkFlowItems", c => c.Store.WorkItems.Where(w => w.Status != Status.Complete
             && (w.IsGroup ? c.Store.Groups.Any(g => g.GroupID == w.CurrentID && g.Members.Contains(c.User.UserID)) : w.CurrentID == c.User.UserID)));
         app.Map("GET", "/api/workflow/GetWorkflowItemInfo", c => Item(c, c.Int("WFMainID")));
-        app.Map("GET", "/api/workflow/GetWorkflowBundleItems", c => c.Store.BundleItems.Where(b => b.WFMainID == Item(c, c.Int("WFMainID")).WorkFlowID));
+        app.Map("GET", "/api/workflow/GetWorkflowBundleItems", c =>
+        {
+            WorkflowModel bundle = Item(c, c.Int("WFMainID"));
+            return c.Store.BundleItems.Where(b => b.WFMainID == bundle.WorkFlowID);
+        });
         app.Map("GET", "/api/workflow/GetRules", c => c.Store.Rules.Select(r => new WorkflowRuleModel { RuleID = r.RuleID, Name = r.Name, DoNotDisplay = r.DoNotDisplay }));
         app.Map("GET", "/api/workflow/GetSendToList", c => c.Store.SendTo);
         app.Map("GET", "/api/workflow/GetSendToExceptionList", c => c.Store.SendToExceptions);
@@ -197,6 +203,7 @@ public static class Workflow
             RouteItemModel m = c.Read<RouteItemModel>();
             WorkflowModel item = Start(c, m, ItemType(m.ItemType), null);
             MoveTo(c, item, m.ToID, m.IsGroup ? WorkflowDestinationType.Group : WorkflowDestinationType.User, TraceAction.Initiated, m.Notes);
+            c.Store.WorkItems.Add(item);
             return item.WorkFlowID;
         });
         app.Map("POST", "/api/workflow/RouteViaRule", c =>
@@ -211,6 +218,7 @@ public static class Workflow
                 : Evaluate(rule.Steps[0], m.EvaluateCondition ?? "");
             item.RuleStep = 1;
             MoveTo(c, item, to, type, TraceAction.Initiated, m.Notes);
+            c.Store.WorkItems.Add(item);
             return item.WorkFlowID;
         });
         app.Map("POST", "/api/workflow/RouteBundle", c =>
@@ -218,8 +226,10 @@ public static class Workflow
             List<RouteItemModel> items = c.Read<List<RouteItemModel>>();
             if (items.Count == 0) throw new ApiError(400, "The bundle is empty");
             WorkflowModel bundle = Start(c, items[0], WorkFlowType.Bundle, c.Q("BundleTitle") ?? "Bundle");
-            foreach (RouteItemModel m in items) c.Store.BundleItems.Add(BundleItem(c, bundle, m.CabinetID, m.ItemID, m.IsPrivateRoute));
+            List<BundleItemModel> documents = items.Select(m => BundleItem(c, bundle, m.CabinetID, m.ItemID, m.IsPrivateRoute)).ToList();
             MoveTo(c, bundle, items[0].ToID, items[0].IsGroup ? WorkflowDestinationType.Group : WorkflowDestinationType.User, TraceAction.Initiated, items[0].Notes);
+            c.Store.WorkItems.Add(bundle);
+            c.Store.BundleItems.AddRange(documents);
             return bundle.WorkFlowID;
         });
         app.Map("POST", "/api/workflow/BundleItem", c =>
@@ -255,7 +265,6 @@ public static class Workflow
         {
             if (c.Q("RuleID") != null) return PreProcess(c, Rule(c, c.Int("RuleID")), 0, 0);
             WorkflowModel item = Item(c, c.Int("WFItemID"));
-            c.Int("WorkflowActionType");
             return PreProcess(c, Rule(c, item.RuleID), item.RuleStep, item.WorkFlowID);
         });
         app.Map("PUT", "/api/workflow/SetNewRuleIDForCurrentItem", c =>
@@ -321,14 +330,16 @@ public static class Workflow
                 item.CurrentUserName = c.User.Username;
                 Trace(c, item, TraceAction.Claimed, "", item.ToID, true);
             }
-            item.Status = item.Status == Status.RoutedPrivateAccess ? Status.AccessedEdit : Status.AccessedView;
+            if (item.Status == Status.RoutedPrivateAccess || item.Status == Status.RoutedPublicAccess)
+                item.Status = item.Status == Status.RoutedPrivateAccess ? Status.AccessedEdit : Status.AccessedView;
             return true;
         });
         app.Map("POST", "/api/workflow/SetFirstTouchBundle", c =>
         {
             BundleItemModel b = c.Store.BundleItems.FirstOrDefault(x => x.WFMainID == Item(c, c.Int("WFItemID")).WorkFlowID && x.CabinetID == c.Int("CabinetID") && x.DocumentID == c.Int("DocumentID"))
                 ?? throw ApiError.NotFound("Bundle document " + c.Q("DocumentID"));
-            b.Status = b.Status == Status.RoutedPrivateAccess ? Status.AccessedEdit : Status.AccessedView;
+            if (b.Status == Status.RoutedPrivateAccess || b.Status == Status.RoutedPublicAccess)
+                b.Status = b.Status == Status.RoutedPrivateAccess ? Status.AccessedEdit : Status.AccessedView;
             return true;
         });
         app.Map("POST", "/api/workflow/SetRemarks", c =>
@@ -377,8 +388,6 @@ public static class Workflow
         {
             type = WorkflowDestinationType.Cabinet;
         }
-        MoveTo(c, item, sendToID, type, trace, item.Notes);
-        if (action.ToString().StartsWith("Reject") && item.Status != Status.Complete) item.Status = Status.Rejected;
-        else if (item.Status != Status.Complete) item.Status = Status.InProcess;
+        MoveTo(c, item, sendToID, type, trace, item.Notes, action.ToString().StartsWith("Reject") ? Status.Rejected : Status.InProcess);
     }
 }

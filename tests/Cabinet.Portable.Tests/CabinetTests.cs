@@ -72,7 +72,7 @@ public class CabinetTests : LibraryTest
         Assert.Equal("ACME", Assert.Single(await folder.GetFoldersAsync(URL, token, none, 1, "acm")).DefaultFolderName);
         Assert.Empty(await folder.GetFoldersAsync(URL, token, none, 1, "nothing like it"));
         Assert.Equal("Globex", Assert.Single(await folder.GetFoldersAsync(URL, token, none, 1, "", 2, 1)).DefaultFolderName);
-        Assert.Equal(new[] { "Globex", "ACME" }, (await folder.GetFoldersAsync(URL, token, none, 1, "", 1, 50, -1, "Region_desc")).Select(f => f.DefaultFolderName));
+        Assert.Equal(new[] { "Globex", "ACME" }, (await folder.GetFoldersAsync(URL, token, none, 1, "", 1, 50, -1, "Invoice #_desc")).Select(f => f.DefaultFolderName));
         // SearchIndex limits the search to one index: Region holds no "acm".
         Assert.Empty(await folder.GetFoldersAsync(URL, token, none, 1, "acm", 1, 50, 3));
     }

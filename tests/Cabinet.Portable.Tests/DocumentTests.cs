@@ -35,6 +35,9 @@ public class DocumentTests : LibraryTest
         Assert.Equal(seen.OrderBy(p => p), seen);
         string md5 = BitConverter.ToString(MD5.Create().ComputeHash(bytes)).Replace("-", "").ToLower();
         Assert.Equal(md5, await document.GetDocumentMD5HashAsync(URL, token, 1, id));
+        // The body is copied whatever the status, so an unknown document gives the server's message.
+        Stream unknown = await document.DownloadDocumentAsync(URL, token, new DocumentModel { CabinetID = 1, DocumentID = 4242, ExtensionName = ".pdf" }, null);
+        Assert.Equal("Document 4242 not found", Encoding.UTF8.GetString(((MemoryStream)unknown).ToArray()));
     }
 
     [Fact]

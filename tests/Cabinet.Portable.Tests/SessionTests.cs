@@ -22,7 +22,7 @@ public class SessionTests : LibraryTest
         clsSession session = new clsSession();
         string token = await Login();
         Assert.True(await session.IsTokenValidAsync(URL, token));
-        Assert.NotEqual("", await session.GetLinkHandleAsync(URL, token));
+        Assert.StartsWith("LNK-", await session.GetLinkHandleAsync(URL, token));
         Assert.True(await session.LogoutAsync(URL, token));
         Assert.False(await session.IsTokenValidAsync(URL, token));
         Assert.Equal("", await session.GetLinkHandleAsync(URL, token));
