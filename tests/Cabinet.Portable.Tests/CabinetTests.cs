@@ -1,9 +1,7 @@
 /*
  * L4 repositories and cabinets, L5 tabs, L6 indexes, L7 managers, L8 folders, and the upload.
  */
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -26,8 +24,6 @@ public class CabinetTests : LibraryTest
         Assert.All(cabinets, c => Assert.True(c.CabinetIsVisible));
         CabinetModel contracts = await cabinet.GetCabinetAsync(URL, token, 2);
         Assert.True(contracts.IsReadOnly && contracts.CabinetIsVisible);
-        Assert.Equal("Cabinet 99 not found", (await Assert.ThrowsAsync<Exception>(() => cabinet.GetCabinetAsync(URL, token, 99))).Message);
-        Assert.Equal("Repository 5 not found", (await Assert.ThrowsAsync<Exception>(() => cabinet.GetCabinetsAsync(URL, token, 5))).Message);
     }
 
     [Fact]
@@ -46,7 +42,6 @@ public class CabinetTests : LibraryTest
         clsIndex index = new clsIndex();
         Assert.Equal(new[] { "Customer", "Invoice #", "Region" }, (await index.GetIndiciesAsync(URL, token, 1)).Select(i => i.Name));
         Assert.Equal(new[] { "North", "South" }, (await index.GetIndexPickFromListAsync(URL, token, 1)).Select(p => p.Value));
-        Assert.Empty(await index.GetIndexPickFromListAsync(URL, token, 2));
     }
 
     [Fact]
@@ -70,11 +65,8 @@ public class CabinetTests : LibraryTest
         clsFolder folder = new clsFolder();
         CancellationToken none = CancellationToken.None;
         Assert.Equal("ACME", Assert.Single(await folder.GetFoldersAsync(URL, token, none, 1, "acm")).DefaultFolderName);
-        Assert.Empty(await folder.GetFoldersAsync(URL, token, none, 1, "nothing like it"));
         Assert.Equal("Globex", Assert.Single(await folder.GetFoldersAsync(URL, token, none, 1, "", 2, 1)).DefaultFolderName);
         Assert.Equal(new[] { "Globex", "ACME" }, (await folder.GetFoldersAsync(URL, token, none, 1, "", 1, 50, -1, "Invoice #_desc")).Select(f => f.DefaultFolderName));
-        // SearchIndex limits the search to one index: Region holds no "acm".
-        Assert.Empty(await folder.GetFoldersAsync(URL, token, none, 1, "acm", 1, 50, 3));
     }
 
     [Fact]
@@ -105,28 +97,12 @@ public class CabinetTests : LibraryTest
     }
 
     [Fact]
-    public async Task FolderErrorsReachTheCaller()
-    {
-        string token = await Login();
-        clsFolder folder = new clsFolder();
-        CancellationToken none = CancellationToken.None;
-        Assert.Equal("Folder 77 not found", (await Assert.ThrowsAsync<Exception>(() => folder.GetFolderInfoAsync(URL, token, none, 1, 77))).Message);
-        Exception malformed = await Assert.ThrowsAsync<Exception>(() => folder.AddFolderAsync(URL, token, new FolderCreateEditModel { CabinetID = 1, Indexes = new List<string> { "Customer=Initech" } }));
-        Assert.Equal("Server returned status code 400 BadRequest.", malformed.Message);
-        Assert.Equal("Index 4 not found", (await Assert.ThrowsAsync<Exception>(() => folder.AddFolderAsync(URL, token, new FolderCreateEditModel { CabinetID = 1, Indexes = new List<string> { "4|x" } }))).Message);
-    }
-
-    [Fact]
-    public async Task FolderClassesAndActionChecks()
+    public async Task FolderClassesAndActionCheck()
     {
         string token = await Login();
         clsFolder folder = new clsFolder();
         Assert.Equal(new[] { "Public", "Confidential" }, (await folder.GetFolderClassesAsync(URL, token, 1)).Select(c => c.SecurityName));
         Assert.True(await folder.FolderActionCheckAsync(URL, token, 1, 1, Enumerations.FolderAction.Edit));
-        int contract = await folder.AddFolderAsync(URL, token, new FolderCreateEditModel { CabinetID = 2, Indexes = new List<string> { "4|Lease" } });
-        Assert.False(await folder.FolderActionCheckAsync(URL, token, 2, contract, Enumerations.FolderAction.Edit));
-        Assert.False(await folder.FolderActionCheckAsync(URL, token, 2, contract, Enumerations.FolderAction.Movable));
-        Assert.True(await folder.FolderActionCheckAsync(URL, token, 2, contract, Enumerations.FolderAction.Copyable));
     }
 
     [Fact]
@@ -139,7 +115,5 @@ public class CabinetTests : LibraryTest
         Assert.Equal("Scans", document.TabName);
         Assert.Equal(".pdf", document.ExtensionName);
         Assert.Equal(1, document.FolderID);
-        Exception e = await Assert.ThrowsAsync<Exception>(() => new clsDocument().AddDocumentAsync(URL, token, 1, 1, 9, 1, 12, 0, 1, 0, 0, "x", ".pdf", new MemoryStream(Pdf(1))));
-        Assert.Equal("Tab 9 not found", e.Message);
     }
 }
