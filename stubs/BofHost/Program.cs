@@ -67,10 +67,11 @@ namespace BofHost
                 using (Adapter adapter = new Adapter(output, Console.Out))
                 {
                     PluginImplement plugin = new PluginImplement();
+                    byte[] profile = File.ReadAllBytes(args[1]);
                     bool ok = true;
                     foreach (string batch in args.Skip(2))
                     {
-                        ok &= Scan(plugin, File.ReadAllBytes(args[1]), batch, adapter, Console.Out).All(r => r);
+                        ok &= Scan(plugin, profile, batch, adapter, Console.Out).All(r => r);
                     }
                     return ok ? 0 : 1;
                 }

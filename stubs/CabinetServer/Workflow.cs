@@ -137,6 +137,12 @@ public static class Workflow
         return item;
     }
 
+    /// <summary>
+    /// The status after the first touch: a routed item becomes accessed; any other stays as it is.
+    /// </summary>
+    static Status FirstTouch(Status status) =>
+        status == Status.RoutedPrivateAccess ? Status.AccessedEdit : status == Status.RoutedPublicAccess ? Status.AccessedView : status;
+
     static WorkFlowType ItemType(string itemType) =>
         Enum.TryParse(itemType, true, out WorkFlowType type) && (type == WorkFlowType.Document || type == WorkFlowType.Folder) ? type : throw new ApiError(400, "Unknown ItemType " + itemType);
 
@@ -330,16 +336,14 @@ public static class Workflow
                 item.CurrentUserName = c.User.Username;
                 Trace(c, item, TraceAction.Claimed, "", item.ToID, true);
             }
-            if (item.Status == Status.RoutedPrivateAccess || item.Status == Status.RoutedPublicAccess)
-                item.Status = item.Status == Status.RoutedPrivateAccess ? Status.AccessedEdit : Status.AccessedView;
+            item.Status = FirstTouch(item.Status);
             return true;
         });
         app.Map("POST", "/api/workflow/SetFirstTouchBundle", c =>
         {
             BundleItemModel b = c.Store.BundleItems.FirstOrDefault(x => x.WFMainID == Item(c, c.Int("WFItemID")).WorkFlowID && x.CabinetID == c.Int("CabinetID") && x.DocumentID == c.Int("DocumentID"))
                 ?? throw ApiError.NotFound("Bundle document " + c.Q("DocumentID"));
-            if (b.Status == Status.RoutedPrivateAccess || b.Status == Status.RoutedPublicAccess)
-                b.Status = b.Status == Status.RoutedPrivateAccess ? Status.AccessedEdit : Status.AccessedView;
+            b.Status = FirstTouch(b.Status);
             return true;
         });
         app.Map("POST", "/api/workflow/SetRemarks", c =>
