@@ -1,9 +1,10 @@
 /*
  * Holds the shared response check that every request in clsCabinet runs before deserializing, a
- * static hub of application-wide events, and a status enum. The check turns HTTP 400 and 500
- * responses into exceptions, except a 500 whose body begins with "InvalidTokenException", which
- * instead raises InvalidTokenEvent so the application can handle an expired session. The other
- * events are raised through GlobalEvent's Fire methods and delivered to every subscriber.
+ * static hub of application-wide events, and a status enum. The check turns HTTP 400, 500 and
+ * every other error status into exceptions, except a 500 whose body begins with
+ * "InvalidTokenException", which instead raises InvalidTokenEvent so the application can handle an
+ * expired session. The other events are raised through GlobalEvent's Fire methods and delivered
+ * to every subscriber.
  */
 using System.Net.Http;
 using Cabinet.Portable.Models;
@@ -17,8 +18,8 @@ namespace Cabinet.Portable
 	{
         /// <summary>
         /// Returns true only when an invalid token was reported to a subscriber; throws for 400,
-        /// for other 500 responses, and for an invalid token with no subscriber; returns false for
-        /// every other status.
+        /// for other 500 responses, for any other error status, and for an invalid token with no
+        /// subscriber; returns false for a success status.
         /// </summary>
         public static bool CheckResponseForError(HttpResponseMessage response, string responseText)
         {
@@ -67,6 +68,12 @@ namespace Cabinet.Portable
                 }
 
                 throw new Exception(CabinetErrorText);
+            }
+
+            if (!response.IsSuccessStatusCode)
+            {
+                // Such as 401, 403 or 404; the response body is not included in this message.
+                throw new Exception(string.Format("Server returned status code {0} {1}.", (int)response.StatusCode, response.StatusCode));
             }
 
             return myReturnVal;

@@ -45,9 +45,9 @@ namespace Cabinet.Portable
 
                 resultJson = await response.Content.ReadAsStringAsync();
 
-                // Its boolean result is ignored here, unlike in the two methods below that turn it
-                // into their return value.
-                clsCabinetCommon.CheckResponseForError(response, resultJson);
+                // A handled invalid token returns null, as the body is then no checkout list.
+                if (clsCabinetCommon.CheckResponseForError(response, resultJson))
+                    return null;
 
                 checkouts = null;
 

@@ -191,8 +191,8 @@ namespace Cabinet.Portable
 
         /// <summary>
         /// Downloads the current file of a document fully into memory and returns a MemoryStream
-        /// positioned at 0. Unlike the other calls, the response is not passed to
-        /// CheckResponseForError, so the body is copied whatever the status code is.
+        /// positioned at 0. An error status goes to CheckResponseForError instead of being copied,
+        /// and null is returned when it flags the response.
         /// </summary>
         public async Task<Stream> DownloadDocumentAsync(string CabinetServerURL, string Token, DocumentModel Document, ProgressCallback progress)
         {
@@ -216,6 +216,8 @@ namespace Cabinet.Portable
                 // Content-Length is known before the body is read and the body is read only once,
                 // into the MemoryStream.
                 var response = await httpClient.GetAsync(pURL, System.Net.Http.HttpCompletionOption.ResponseHeadersRead);
+                if (!response.IsSuccessStatusCode && clsCabinetCommon.CheckResponseForError(response, await response.Content.ReadAsStringAsync()))
+                    return null;
 
                 var ms = new MemoryStream();
                 // Requires a Content-Length header. Without one, ContentLength is null and reading
@@ -456,12 +458,10 @@ namespace Cabinet.Portable
             var strResponseContent = await result.Content.ReadAsStringAsync();
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                // The body is a JSON string literal, so the first and last characters, its quotes,
-                // are cut off by position. "\"Invoice 42\"" becomes "Invoice 42". Escape sequences
-                // inside the literal stay as they are, and an empty body makes Remove throw
-                // ArgumentOutOfRangeException.
-                strResponseContent = strResponseContent.Remove(0, 1);
-                strResponseContent = strResponseContent.Remove(strResponseContent.Length - 1, 1);
+                // The body is a JSON string literal and is read as one, so "\"Invoice 42\"" becomes
+                // "Invoice 42" and its escape sequences become the characters they stand for. An
+                // empty body gives null, and Trim then throws NullReferenceException.
+                strResponseContent = (string)JsonConvert.DeserializeObject(strResponseContent, typeof(string));
                 return strResponseContent.Trim();
             }
             else

@@ -66,13 +66,15 @@ namespace Cabinet.Portable
 
             Uri uri = new Uri(string.Format("{0}/api/Miscellaneous/SendEmail?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
 
-            // Only a 500 raises here; any other status returns the string "true" without the body
-            // being examined.
+            // A 500 raises with the body as its message, and the shared error check raises for any
+            // other error status; only a success returns the string "true".
             var response = await client.PostAsync(uri, obj[0]);
             string result = await response.Content.ReadAsStringAsync();
 
             if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError)
                 throw new Exception(result);
+
+            clsCabinetCommon.CheckResponseForError(response, result);
 
             return "true";
         }

@@ -53,6 +53,9 @@ namespace Cabinet.Portable
             // ResponseHeadersRead returns once the headers arrive, so the body is read as a stream
             // and progress can be reported while it downloads.
             HttpResponseMessage response = await httpClient.GetAsync(ProcessUploadURI, HttpCompletionOption.ResponseHeadersRead);
+            // An error status goes to the shared error check instead of being copied as the image.
+            if (!response.IsSuccessStatusCode && clsCabinetCommon.CheckResponseForError(response, await response.Content.ReadAsStringAsync()))
+                return null;
 
             var result = new MemoryStream();
             clsDocument objDoc = new clsDocument();

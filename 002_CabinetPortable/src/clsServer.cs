@@ -56,9 +56,8 @@ namespace Cabinet.Portable
             if (clsCabinetCommon.CheckResponseForError(webAPICallResult, responseResult))
                 return string.Empty;
 
-            // Every double quote is removed, including those inside the settings JSON, so the text
-            // no longer keeps its JSON quoting.
-            return responseResult.Replace("\"", "");
+            // The settings come back as the server's JSON object text, quotes included.
+            return responseResult;
         }
         #endregion
 

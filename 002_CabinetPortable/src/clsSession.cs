@@ -31,7 +31,7 @@ namespace Cabinet.Portable
             {
                 return new SessionModel { Token = "LoginFailed", Info = "licenseinuseexception" };
             }
-            else if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError)
+            else if (!response.IsSuccessStatusCode)
             {
                 return new SessionModel { Token = "LoginFailed", Info = responseString };
             }
@@ -126,9 +126,9 @@ namespace Cabinet.Portable
                 string url = string.Format("{0}/api/session?Token={1}", CabinetServerURL, strToken);
                 Uri uriAddress = new Uri(url);
 
-                await httpClient.DeleteAsync(uriAddress);
+                HttpResponseMessage response = await httpClient.DeleteAsync(uriAddress);
 
-                return true;
+                return !clsCabinetCommon.CheckResponseForError(response, await response.Content.ReadAsStringAsync());
             }
             catch
             {
@@ -149,7 +149,7 @@ namespace Cabinet.Portable
 
                 var result = httpClient.DeleteAsync(uriAddress).Result;
 
-                return true;
+                return !clsCabinetCommon.CheckResponseForError(result, result.Content.ReadAsStringAsync().Result);
             }
             catch
             {

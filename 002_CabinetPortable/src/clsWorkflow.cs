@@ -364,9 +364,9 @@ namespace Cabinet.Portable {
             HttpClient client = new HttpClient();
             HttpContent content = new StringContent("");
             content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
-            // SendToIDorConditionValue is written into the query as given, while the enums are
-            // sent as their integer values, in the same way as the manual variant.
-            HttpResponseMessage response = await client.PostAsync(new Uri(string.Format("{0}/api/workflow/ProcessRouteRule?Token={1}&WFItemID={2}&SendToIDorConditionValue={3}&DestinationType={4}&Action={5}&TraceAction={6}", CabinetServerURL, Uri.EscapeDataString(Token), WFItemID, SendToIDorConditionValue, (int)DestinationType, (int)WorkflowActionType, (int)TraceAction)), content);
+            // SendToIDorConditionValue is escaped, so characters such as & or + reach the server as
+            // written, while the enums are sent as their integer values, as in the manual variant.
+            HttpResponseMessage response = await client.PostAsync(new Uri(string.Format("{0}/api/workflow/ProcessRouteRule?Token={1}&WFItemID={2}&SendToIDorConditionValue={3}&DestinationType={4}&Action={5}&TraceAction={6}", CabinetServerURL, Uri.EscapeDataString(Token), WFItemID, Uri.EscapeDataString(SendToIDorConditionValue), (int)DestinationType, (int)WorkflowActionType, (int)TraceAction)), content);
             string responseString = await response.Content.ReadAsStringAsync();
 
             if (!clsCabinetCommon.CheckResponseForError(response, responseString)) return true;

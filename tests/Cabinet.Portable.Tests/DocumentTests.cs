@@ -35,9 +35,8 @@ public class DocumentTests : LibraryTest
         Assert.Equal(seen.OrderBy(p => p), seen);
         string md5 = BitConverter.ToString(MD5.Create().ComputeHash(bytes)).Replace("-", "").ToLower();
         Assert.Equal(md5, await document.GetDocumentMD5HashAsync(URL, token, 1, id));
-        // The body is copied whatever the status, so an unknown document gives the server's message.
-        Stream unknown = await document.DownloadDocumentAsync(URL, token, new DocumentModel { CabinetID = 1, DocumentID = 4242, ExtensionName = ".pdf" }, null);
-        Assert.Equal("Document 4242 not found", Encoding.UTF8.GetString(((MemoryStream)unknown).ToArray()));
+        Exception unknown = await Assert.ThrowsAsync<Exception>(() => document.DownloadDocumentAsync(URL, token, new DocumentModel { CabinetID = 1, DocumentID = 4242, ExtensionName = ".pdf" }, null));
+        Assert.Equal("Document 4242 not found", unknown.Message);
     }
 
     [Fact]
@@ -140,6 +139,7 @@ public class DocumentTests : LibraryTest
         Assert.Equal("Shared sheet", item.Title);
         Assert.Equal("mine", item.Remarks);
         Assert.True(await checkout.UndoCheckoutDocumentAsync(URL, admin, 1, id, ""));
+        await Assert.ThrowsAsync<Exception>(() => checkout.CheckoutDocumentAsync(URL + "/nothere", admin, 1, id, "mine"));
     }
 
     [Fact]
@@ -186,5 +186,6 @@ public class DocumentTests : LibraryTest
         Assert.Equal(bytes.Length, length);
         byte[] jpeg = ((MemoryStream)await preview.GetDocumentPreviewPageAsync(URL, token, 1, id, 1, null)).ToArray();
         Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpeg.Take(2));
+        Assert.Equal("Page 3 not found", (await Assert.ThrowsAsync<Exception>(() => preview.GetDocumentPreviewPageAsync(URL, token, 1, id, 3, null))).Message);
     }
 }

@@ -38,6 +38,7 @@ public class MiscTests : LibraryTest
         List<EmailAddressModel> book = await email.GetEmailAddressBookAsync(URL, admin);
         Assert.Equal(new[] { "admin@example.test", "jane@example.test" }, book.Select(a => a.Email));
         Assert.Equal("true", await email.SendEmailAsync(URL, admin, "jane@example.test", "Hello", "Hi"));
+        await Assert.ThrowsAsync<Exception>(() => email.SendEmailAsync(URL + "/nothere", admin, "jane@example.test", "Hello", "Hi"));
 
         int id = await Upload(admin, "Shared invoice");
         List<ShareSendDocumentsModel> share = new List<ShareSendDocumentsModel> { new ShareSendDocumentsModel { CabinetID = 1, DocumentID = id, EmailTo = "JANE@example.test", EmailSubject = "Invoice", EmailBody = "See attached" } };

@@ -57,7 +57,7 @@ public class SessionTests : LibraryTest
         clsServer server = new clsServer();
         string token = await Login();
         Assert.Equal("1.0.0-stand-in", await server.GetServerVersionAsync(URL));
-        Assert.Contains("WebServiceVersion:1.0.0-stand-in", await server.GetAllServerSettingsAsync(URL, token));
+        Assert.Equal("1.0.0-stand-in", (string)Newtonsoft.Json.Linq.JObject.Parse(await server.GetAllServerSettingsAsync(URL, token))["WebServiceVersion"]);
         Assert.Equal("1.0.0-stand-in", (await server.GetServerVersionAsync(URL, token)).WebServiceVersion);
     }
 
@@ -102,7 +102,7 @@ public class SessionTests : LibraryTest
     public void CheckResponseForErrorRules()
     {
         Assert.False(clsCabinetCommon.CheckResponseForError(Response(HttpStatusCode.OK), "[]"));
-        Assert.False(clsCabinetCommon.CheckResponseForError(Response(HttpStatusCode.NotFound), "gone"));
+        Assert.Equal("Server returned status code 404 NotFound.", Assert.Throws<Exception>(() => clsCabinetCommon.CheckResponseForError(Response(HttpStatusCode.NotFound), "gone")).Message);
         Assert.Equal("Server returned status code 400 BadRequest.", Assert.Throws<Exception>(() => clsCabinetCommon.CheckResponseForError(Response(HttpStatusCode.BadRequest), "why")).Message);
         Assert.Equal("Folder 9 not found", Assert.Throws<Exception>(() => clsCabinetCommon.CheckResponseForError(Response(HttpStatusCode.InternalServerError, "Folder 9 not found"), "body")).Message);
         Assert.Equal("body", Assert.Throws<Exception>(() => clsCabinetCommon.CheckResponseForError(Response(HttpStatusCode.InternalServerError, " "), "body")).Message);

@@ -64,6 +64,8 @@ public class WorkflowTests : LibraryTest
         // A new rule starts the item at its first step again.
         Assert.True(await workflow.SetNewRuleIDForCurrentItemAsync(URL, admin, id, 1));
         Assert.Equal(2, await workflow.EvaluateValueForRuleOnMoveAsync(URL, admin, id, "50"));
+        Assert.True(await workflow.ProcessRouteRuleAsync(URL, admin, id, "R&D", WorkflowDestinationType.Rule, WorkflowActionType.ApproveForward));
+        Assert.Equal("jane", (await workflow.GetWorkFlowItemInfoAsync(URL, admin, id)).CurrentUserName);
     }
 
     [Fact]

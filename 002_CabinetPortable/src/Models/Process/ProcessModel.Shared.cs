@@ -195,16 +195,16 @@ namespace Cabinet.Portable.Models.Process {
         }
 
         /// <summary>
-        /// Computed on every read: an empty string without a token, a packaged icon path for xfm,
-        /// video and unrecognized extensions, otherwise a server thumbnail URL for page 1.
+        /// Computed on every read: an empty string without a token or an extension, a packaged icon
+        /// path for xfm, video and unrecognized extensions, otherwise a server thumbnail URL for page 1.
         /// </summary>
         public string GetDocumentImage
         {
             get
             {
                 // Returning here happens before FileExtension is read, so an item without a token
-                // never fails on a null extension.
-                if (String.IsNullOrWhiteSpace(Token) || String.IsNullOrWhiteSpace(Token))
+                // or without an extension never fails on a null extension.
+                if (String.IsNullOrWhiteSpace(Token) || String.IsNullOrWhiteSpace(FileExtension))
                 {
                     return "";
                 }
@@ -215,9 +215,8 @@ namespace Cabinet.Portable.Models.Process {
                 // S/transfer/FileTransfer.aspx?Action=getthumbnail&Token=…&CabinetID=3&DocumentID=42&PageNumber=1&ColorMode=Original&Width=150.
                 string imagepath = string.Format("{0}/transfer/FileTransfer.aspx?Action=getthumbnail&Token={1}&CabinetID={2}&DocumentID={3}&PageNumber={4}&ColorMode={5}&Width=150", CabinetServerURL, System.Uri.EscapeDataString(Token), CabinetID, DocumentID, 1, "Original");
 
-                // FileExtension must be set and have no leading dot: it is trimmed and lowercased,
-                // so " PDF " matches pdf, but ".pdf" falls to the unknown icon and null throws
-                // NullReferenceException.
+                // FileExtension must have no leading dot: it is trimmed and lowercased, so " PDF "
+                // matches pdf, but ".pdf" falls to the unknown icon.
                 string extType = FileExtension.Trim().ToLower();
                 string ext = FileExtension.Trim().ToLower();
 
