@@ -111,8 +111,8 @@ namespace BofHost
         {
             List<bool> results = new List<bool>();
             Action<string, bool> note = (step, result) => { results.Add(result); log.WriteLine("{0}: {1}", step, result); };
-            plugin.DeserializeObject(profile);
             plugin.pAdatper = adapter.Pointer;
+            plugin.DeserializeObject(profile);
 
             string name = "", description = "", copyright = "";
             plugin.GetPluginInfo("eng", ref name, ref description, ref copyright);

@@ -193,6 +193,7 @@ namespace Rallanex.Net.Plugin
         public const int UPLOAD_FILE_EXCEPTION = 7;
         public const int DELETE_FILE_FAIL = 10;
         public const int NO_PDF_FILES_UPLOAD = 11;
+        public const int LOAD_SETTINGS_EXCEPTION = 12;
 
         /// <summary>
         /// Stays empty until login succeeds at batch start. Every cabinet request in the lookups
@@ -332,7 +333,7 @@ namespace Rallanex.Net.Plugin
             Object obj = null;
 
             // With null input, config is set to null, and then new MemoryStream(null) throws
-            // ArgumentNullException. The catch below absorbs it, so config ends up null.
+            // ArgumentNullException. The catch below reports it, and config ends up null.
             if (bytes == null)
             {
                 config = (ConfigData)obj;
@@ -350,12 +351,13 @@ namespace Rallanex.Net.Plugin
                 stream.Close();
 
                 // Any deserialization error lands in the catch below, which leaves config
-                // unchanged and tells the host nothing.
+                // unchanged and reports the error to the host as LOAD_SETTINGS_EXCEPTION.
                 config = (ConfigData)obj;
             }
             catch (Exception ex)
             {
                 string err = ex.Message;
+                this.SetErrorMessage(PluginImplement.LOAD_SETTINGS_EXCEPTION, err);
 
             }
         }
@@ -955,7 +957,8 @@ namespace Rallanex.Net.Plugin
                     if (flag == false)
                     {
                         // This lookup runs while handling the first index item, so an empty index
-                        // list skips it and tabID stays -1.
+                        // list skips it, tabID stays -1 and the check after the loop fails the
+                        // document.
                         tabID = getTabID(config.actualTabName, cabinetID);
                         if (-1 == tabID)
                         {
@@ -979,10 +982,10 @@ namespace Rallanex.Net.Plugin
 
 
             // The check waits until after the loop because the tab key may sit anywhere in the
-            // list.
-            if (config.manualTabSelected&&-1==tabID)
+            // list; without manual selection it is reached with -1 only when the list is empty.
+            if (-1==tabID)
             {
-                string err = String.Format("Can not find tab reference index {0} failed", config.tabIndexField);
+                string err = String.Format("Can not find tab reference index {0} failed", config.manualTabSelected ? config.tabIndexField : config.actualTabName);
                 this.SetErrorMessage(PluginImplement.GET_TAB_ID_FAIL, err);
                 success = false;
                 return success;
@@ -1018,25 +1021,29 @@ namespace Rallanex.Net.Plugin
                     // so "1.pdf" is uploaded and "1.PDF" is not.
                     if (spliFileType[spliFileType.Length - 1] == "pdf")
                     {
-                        FileStream stream = new FileStream(item, FileMode.Open);
-                        clsManagers extension = new clsManagers();
-                        // The extension ID is requested again for each PDF.
-                        Task<ExtensionModel> taskExtensionModel = extension.GetExtensionAsync(cabinetUrl, this.Token, "pdf");
+                        // The using block closes the file also when the extension request or the
+                        // upload throws, so the cleanup can delete it.
+                        using (FileStream stream = new FileStream(item, FileMode.Open))
+                        {
+                            clsManagers extension = new clsManagers();
+                            // The extension ID is requested again for each PDF.
+                            Task<ExtensionModel> taskExtensionModel = extension.GetExtensionAsync(cabinetUrl, this.Token, "pdf");
 
-                        int extensionID = taskExtensionModel.Result.ExtensionID;
-                        clsDocument document = new clsDocument();
+                            int extensionID = taskExtensionModel.Result.ExtensionID;
+                            clsDocument document = new clsDocument();
 
-                        // Every PDF of the document goes up under the same name into the resolved
-                        // cabinet, folder and tab. The other numeric arguments are passed as they
-                        // stand.
-                        Task<int> taskInt = document.AddDocumentAsync(cabinetUrl, this.Token, cabinetID, folderID, tabID, extensionID, 12, 0, 1, 0, 0, nameOfDocument, ".pdf", stream);
+                            // Every PDF of the document goes up under the same name into the resolved
+                            // cabinet, folder and tab. The other numeric arguments are passed as they
+                            // stand.
+                            Task<int> taskInt = document.AddDocumentAsync(cabinetUrl, this.Token, cabinetID, folderID, tabID, extensionID, 12, 0, 1, 0, 0, nameOfDocument, ".pdf", stream);
 
-                        // Reading Result waits for each upload, so files go up one after another,
-                        // and a failed upload throws into the catch below.
-                        var a = taskInt.Result;
+                            // Reading Result waits for each upload, so files go up one after another,
+                            // and a failed upload throws into the catch below.
+                            var a = taskInt.Result;
                         
-                        pdfCount++;
-                        stream.Close();
+                            pdfCount++;
+                            stream.Close();
+                        }
                     }
                 }
                 // A folder that is empty or holds no .pdf files makes the document fail.
