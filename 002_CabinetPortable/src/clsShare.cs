@@ -51,7 +51,7 @@ namespace Cabinet.Portable
 
         /// <summary>
         /// Posts the whole list as one JSON array and returns the string "true" unless the server
-        /// answers 500, in which case it throws.
+        /// answers an error status, in which case it throws.
         /// </summary>
         public async Task<string> SHAREDocumentsAsync(string CabinetServerURL, string Token, List<ShareSendDocumentsModel> ShareInformation)
         {
@@ -66,14 +66,15 @@ namespace Cabinet.Portable
             var pResponse = await httpClient.PostAsync(Uri, pContent);
 
             string lResponse = await pResponse.Content.ReadAsStringAsync();
-            // Only status 500 counts as failure here; any other status, such as 401 or 404, still
-            // reaches the return of "true".
+            // A 500 throws here, and the shared error check throws for any other error status, such
+            // as 401 or 404.
             if (pResponse.StatusCode == HttpStatusCode.InternalServerError)
             {
                 // The raw response body becomes the message of a plain Exception, so callers can
                 // only match on the text, not on a typed error.
                 throw new Exception(lResponse);
             }
+            clsCabinetCommon.CheckResponseForError(pResponse, lResponse);
             // Do not parse the response
             return "true";
         }

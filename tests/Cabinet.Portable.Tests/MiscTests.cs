@@ -43,6 +43,7 @@ public class MiscTests : LibraryTest
         int id = await Upload(admin, "Shared invoice");
         List<ShareSendDocumentsModel> share = new List<ShareSendDocumentsModel> { new ShareSendDocumentsModel { CabinetID = 1, DocumentID = id, EmailTo = "JANE@example.test", EmailSubject = "Invoice", EmailBody = "See attached" } };
         Assert.Equal("true", await new clsShare().SHAREDocumentsAsync(URL, admin, share));
+        await Assert.ThrowsAsync<Exception>(() => new clsShare().SHAREDocumentsAsync(URL + "/nothere", admin, share));
         CabinetShareModel item = Assert.Single(await new clsShare().GetShareItemsAsync(URL, await Login("jane", "jane123")));
         Assert.Equal("Shared invoice", item.Title);
         Assert.Equal("admin", item.SharedBy);
