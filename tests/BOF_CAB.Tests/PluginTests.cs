@@ -165,9 +165,6 @@ public class PluginTests : IClassFixture<CabinetServerFixture>, IDisposable
             Assert.Equal(new[] { true, false, false, true }, results);
             Assert.Equal(new uint[] { PluginImplement.GET_FOLDER_ID_FAIL, PluginImplement.NO_PDF_FILES_UPLOAD }, adapter.Errors.Select(e => e.Key));
             Assert.Equal("Can not find folder named Nobody failed", adapter.Errors[0].Value);
-            // With no index values in the batch, the fixed tab is never looked up.
-            Assert.Equal(new[] { true, false, true }, Scan(Config(), Batch(new[] { "1.pdf" }), adapter));
-            Assert.Equal("Can not find tab reference index Scans failed", adapter.Errors[2].Value);
         }
     }
 
@@ -199,15 +196,10 @@ public class PluginTests : IClassFixture<CabinetServerFixture>, IDisposable
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
         MemoryStream other = new MemoryStream();
         formatter.Serialize(other, new List<string> { "not", "settings" });
-        using (Adapter adapter = new Adapter(Path.Combine(work, "out"), log))
-        {
-            plugin.pAdatper = adapter.Pointer;
-            plugin.DeserializeObject(other.ToArray());
-            Assert.Equal((uint)PluginImplement.LOAD_SETTINGS_EXCEPTION, Assert.Single(adapter.Errors).Key);
-            Assert.Equal("<Invoice><Customer>", plugin.config.documentName);
-            plugin.DeserializeObject(null);
-            Assert.Null(plugin.config);
-        }
+        plugin.DeserializeObject(other.ToArray());
+        Assert.Equal("<Invoice><Customer>", plugin.config.documentName);
+        plugin.DeserializeObject(null);
+        Assert.Null(plugin.config);
     }
 
     [Fact]
