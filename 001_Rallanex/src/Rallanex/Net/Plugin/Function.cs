@@ -312,7 +312,6 @@ namespace Rallanex.Net.Plugin
 
             MemoryStream stream = new MemoryStream();
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            stream.GetBuffer();
             formatter.Serialize(stream, config);
             stream.Position = 0;
             // GetBuffer returns the stream's backing array, which can be longer than the bytes
@@ -336,7 +335,7 @@ namespace Rallanex.Net.Plugin
             // ArgumentNullException. The catch below reports it, and config ends up null.
             if (bytes == null)
             {
-                config = (ConfigData)obj;
+                config = null;
             }
 
             try
@@ -697,7 +696,6 @@ namespace Rallanex.Net.Plugin
             }
             catch (Exception ex)
             {
-                String aa= ex.GetType().ToString();
                 this.SetErrorMessage(PluginImplement.LOGON_EXCETPION, ex.Message);
                 return false;
             }
@@ -709,12 +707,8 @@ namespace Rallanex.Net.Plugin
         /// <returns>cabinetID</returns>
         public int getCabinetID()
         {
-            int cabinetID;
-           
             // Returns the cabinet chosen in the settings; no request to the service is made.
-            cabinetID = config.cabinetID;
-            
-            return cabinetID;
+            return config.cabinetID;
         }
 
         /// <summary>
@@ -1037,9 +1031,9 @@ namespace Rallanex.Net.Plugin
                             // stand.
                             Task<int> taskInt = document.AddDocumentAsync(cabinetUrl, this.Token, cabinetID, folderID, tabID, extensionID, 12, 0, 1, 0, 0, nameOfDocument, ".pdf", stream);
 
-                            // Reading Result waits for each upload, so files go up one after another,
-                            // and a failed upload throws into the catch below.
-                            var a = taskInt.Result;
+                            // Waiting on each upload makes files go up one after another, and a
+                            // failed upload throws into the catch below.
+                            taskInt.Wait();
                         
                             pdfCount++;
                             stream.Close();
@@ -1119,7 +1113,6 @@ namespace Rallanex.Net.Plugin
         {
             try
             {
-                string path = strOutputFolder.TrimEnd('\\');
                 Array.ForEach(Directory.GetFiles(strOutputFolder), File.Delete);
                 return true;
             }
