@@ -916,7 +916,7 @@ namespace Rallanex.Net.Plugin
             List<string> keyValue = new List<string>();
             // Makes the automatic tab lookup run once per call, while handling the first index
             // item, whatever that item's key is.
-            bool flag = false;
+            bool tabLookedUp = false;
             foreach(INDEX_ITEM item in indexItemList)
             {
                 // Exact key match. If several items share the key, each one triggers a lookup and
@@ -948,7 +948,7 @@ namespace Rallanex.Net.Plugin
                 // scanned data.
                 if (!config.manualTabSelected)
                 {
-                    if (flag == false)
+                    if (tabLookedUp == false)
                     {
                         // This lookup runs while handling the first index item, so an empty index
                         // list skips it, tabID stays -1 and the check after the loop fails the
@@ -961,7 +961,7 @@ namespace Rallanex.Net.Plugin
                             success = false;
                             return success;
                         }
-                        flag = true;
+                        tabLookedUp = true;
                     }
 
                 }
@@ -1010,10 +1010,10 @@ namespace Rallanex.Net.Plugin
                 string[] files = Directory.GetFiles(strOutputFolder);
                 foreach (var item in files)
                 {
-                    string[] spliFileType = item.Split('.');
+                    string[] splitFileType = item.Split('.');
                     // The test takes the text after the last dot and compares it case-sensitively,
                     // so "1.pdf" is uploaded and "1.PDF" is not.
-                    if (spliFileType[spliFileType.Length - 1] == "pdf")
+                    if (splitFileType[splitFileType.Length - 1] == "pdf")
                     {
                         // The using block closes the file also when the extension request or the
                         // upload throws, so the cleanup can delete it.
