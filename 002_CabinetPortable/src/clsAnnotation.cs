@@ -51,13 +51,9 @@ namespace Cabinet.Portable
 
             if (!clsCabinetCommon.CheckResponseForError(Response, responseString))
             {
-                DocumentPageInfoModel result = null;
-
                 // Json.NET also yields null here when the body is the JSON literal null, so a null
                 // return does not always mean the check failed.
-                result = (DocumentPageInfoModel)JsonConvert.DeserializeObject(responseString, typeof(DocumentPageInfoModel));
-
-                return result as DocumentPageInfoModel;
+                return (DocumentPageInfoModel)JsonConvert.DeserializeObject(responseString, typeof(DocumentPageInfoModel));
             }
 
             return null;
@@ -83,11 +79,7 @@ namespace Cabinet.Portable
 
             if (!clsCabinetCommon.CheckResponseForError(Response, responseString))
             {
-                List<DocumentPageInfoModel> result = null;
-
-                result = (List<DocumentPageInfoModel>)JsonConvert.DeserializeObject(responseString, typeof(List<DocumentPageInfoModel>));
-
-                return result as List<DocumentPageInfoModel>;
+                return (List<DocumentPageInfoModel>)JsonConvert.DeserializeObject(responseString, typeof(List<DocumentPageInfoModel>));
             }
 
             return null;
@@ -104,9 +96,7 @@ namespace Cabinet.Portable
             string Url = string.Format("{0}/api/annotation?Token={1}",
                                           CabinetServerURL,
                                           Uri.EscapeDataString(Token));
-            DocumentPageInfoModel documentPageModel = null;
-
-            documentPageModel = new DocumentPageInfoModel();
+            DocumentPageInfoModel documentPageModel = new DocumentPageInfoModel();
             documentPageModel.CabinetID = CabinetID;
             documentPageModel.DocumentID = DocumentID;
             documentPageModel.PageNumber = PageNumber;
@@ -144,9 +134,7 @@ namespace Cabinet.Portable
             string Url = string.Format("{0}/api/annotation?Token={1}",
                                           CabinetServerURL,
                                           Uri.EscapeDataString(Token));
-            DocumentPageInfoModel documentPageModel = null;
-
-            documentPageModel = new DocumentPageInfoModel();
+            DocumentPageInfoModel documentPageModel = new DocumentPageInfoModel();
             documentPageModel.CabinetID = CabinetID;
             documentPageModel.DocumentID = DocumentID;
             documentPageModel.PageNumber = PageNumber;

@@ -24,7 +24,6 @@ namespace Cabinet.Portable
             Uri uri;
             HttpResponseMessage response;
             string JSONResponse;
-            RepositoryModel[] myRepositories;
 
             httpClient = new HttpClient();
             // The token is escaped so characters such as + or & stay inside the query value, e.g.
@@ -40,13 +39,9 @@ namespace Cabinet.Portable
             // after an invalid-token notice reached a subscriber.
             if (clsCabinetCommon.CheckResponseForError(response, JSONResponse) == false)
             {
-                myRepositories = null;
-
                 // The `as` cast yields null if the deserialized object is not a RepositoryModel
                 // array, and a JSON body of null also gives null.
-                myRepositories = JsonConvert.DeserializeObject(JSONResponse, typeof(RepositoryModel[])) as RepositoryModel[];
-
-                return myRepositories;
+                return JsonConvert.DeserializeObject(JSONResponse, typeof(RepositoryModel[])) as RepositoryModel[];
             }
             else
             {
@@ -74,8 +69,6 @@ namespace Cabinet.Portable
             JSONResponse = await response.Content.ReadAsStringAsync();
             if (clsCabinetCommon.CheckResponseForError(response, JSONResponse) == false)
             {
-                myCabinets = null;
-
                 myCabinets = JsonConvert.DeserializeObject(JSONResponse, typeof(List<CabinetModel>)) as List<CabinetModel>;
 
                 // Every cabinet returned by this call is flagged visible, overriding whatever the

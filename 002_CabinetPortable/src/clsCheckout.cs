@@ -35,8 +35,6 @@ namespace Cabinet.Portable
 
                 httpClient = new HttpClient();
 
-                CabinetURL = null;
-
                 // Uri.EscapeDataString keeps characters such as & or = in the token from splitting
                 // the query string, and a null Token throws before any request is sent.
                 CabinetURL = new Uri(string.Format("{0}/api/checkout?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
@@ -48,8 +46,6 @@ namespace Cabinet.Portable
                 // A handled invalid token returns null, as the body is then no checkout list.
                 if (clsCabinetCommon.CheckResponseForError(response, resultJson))
                     return null;
-
-                checkouts = null;
 
                 // Expects the body to be a JSON array of checkout objects.
                 checkouts = (CheckoutModel[])JsonConvert.DeserializeObject(resultJson, typeof(CheckoutModel[]));

@@ -22,7 +22,6 @@ namespace Cabinet.Portable
                 Uri CabinetURL;
                 HttpResponseMessage response;
                 string resultJson;
-                DatabaseModel[] databases;
                 int AcceptedCode;
 
                 httpClient = new HttpClient();
@@ -38,11 +37,7 @@ namespace Cabinet.Portable
                 AcceptedCode = (int)response.StatusCode;
                 if (AcceptedCode < 300)
                 {
-                    databases = null;
-
-                    databases = (DatabaseModel[])JsonConvert.DeserializeObject(resultJson, typeof(DatabaseModel[]));
-
-                    return databases;
+                    return (DatabaseModel[])JsonConvert.DeserializeObject(resultJson, typeof(DatabaseModel[]));
                 }
                 else
                     throw new Exception("No databases returned by the server for the URL and customer code specified. Check your connection settings.");

@@ -99,8 +99,7 @@ namespace Cabinet.Portable
                     // The new id comes from the response header named DocumentID, not from the
                     // body. If that header is missing, GetValues throws InvalidOperationException,
                     // and a non-numeric value makes Convert.ToInt32 throw FormatException.
-                    var DocumentID = Convert.ToInt32(result.Headers.GetValues("DocumentID").ToArray()[0]);
-                    return DocumentID;
+                    return Convert.ToInt32(result.Headers.GetValues("DocumentID").ToArray()[0]);
                 }
                 else
                 {
@@ -313,9 +312,7 @@ namespace Cabinet.Portable
 
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                List<DocumentModel> Documents = null;
-                Documents = JsonConvert.DeserializeObject<List<DocumentModel>>(strResponseContent);
-                return Documents;
+                return JsonConvert.DeserializeObject<List<DocumentModel>>(strResponseContent);
             }
             else
             {
@@ -341,9 +338,7 @@ namespace Cabinet.Portable
             
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                List<DocumentModel> ChildDocuments = null;
-                ChildDocuments = JsonConvert.DeserializeObject<List<DocumentModel>>(strResponseContent);
-                return ChildDocuments;
+                return JsonConvert.DeserializeObject<List<DocumentModel>>(strResponseContent);
             }
             else
             {
@@ -371,9 +366,7 @@ namespace Cabinet.Portable
             
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                List<RightsModel> Rights = null;
-                Rights = JsonConvert.DeserializeObject<List<RightsModel>>(strResponseContent);
-                return Rights;
+                return JsonConvert.DeserializeObject<List<RightsModel>>(strResponseContent);
             }
             else
             {
@@ -397,9 +390,7 @@ namespace Cabinet.Portable
             var strResponseContent = await result.Content.ReadAsStringAsync();
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                List<RetentionModel> Retentions = null;
-                Retentions = JsonConvert.DeserializeObject<List<RetentionModel>>(strResponseContent);
-                return Retentions;
+                return JsonConvert.DeserializeObject<List<RetentionModel>>(strResponseContent);
             }
             else
             {
@@ -682,9 +673,7 @@ namespace Cabinet.Portable
            
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                DocumentInfoModel Info = null;
-                Info = JsonConvert.DeserializeObject<DocumentInfoModel>(strResponseContent);
-                return Info;
+                return JsonConvert.DeserializeObject<DocumentInfoModel>(strResponseContent);
             }
             else
             {
@@ -719,8 +708,7 @@ namespace Cabinet.Portable
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
                 // The body is parsed as a JSON integer, and the boxed result is unboxed to int.
-                int Count = (int)JsonConvert.DeserializeObject(strResponseContent, typeof(int));
-                return Count;
+                return (int)JsonConvert.DeserializeObject(strResponseContent, typeof(int));
             }
             else
             {
@@ -749,9 +737,7 @@ namespace Cabinet.Portable
             
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                DocumentModel Document = null;
-                Document = JsonConvert.DeserializeObject<DocumentModel>(strResponseContent);
-                return Document;
+                return JsonConvert.DeserializeObject<DocumentModel>(strResponseContent);
             }
             else
             {
@@ -780,9 +766,7 @@ namespace Cabinet.Portable
             
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                List<DocumentModel> Documents = null;
-                Documents = JsonConvert.DeserializeObject<List<DocumentModel>>(strResponseContent);
-                return Documents;
+                return JsonConvert.DeserializeObject<List<DocumentModel>>(strResponseContent);
             }
             else
             {
@@ -811,9 +795,7 @@ namespace Cabinet.Portable
             
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                List<DocumentKeywordModel> KeywordsValues = null;
-                KeywordsValues = JsonConvert.DeserializeObject<List<DocumentKeywordModel>>(strResponseContent);
-                return KeywordsValues;
+                return JsonConvert.DeserializeObject<List<DocumentKeywordModel>>(strResponseContent);
             }
             else
             {
@@ -846,8 +828,7 @@ namespace Cabinet.Portable
             {
                 // Returns the JSON boolean the server sends back. False also covers the case where
                 // CheckResponseForError flags the response, so the two can't be told apart.
-                bool Updated = (bool)JsonConvert.DeserializeObject(strResponseContent, typeof(bool));
-                return Updated;
+                return (bool)JsonConvert.DeserializeObject(strResponseContent, typeof(bool));
             }
             else
             {
@@ -878,8 +859,7 @@ namespace Cabinet.Portable
             var strResponseContent = await result.Content.ReadAsStringAsync();
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                bool Allowed = (bool)JsonConvert.DeserializeObject(strResponseContent, typeof(bool));
-                return Allowed;
+                return (bool)JsonConvert.DeserializeObject(strResponseContent, typeof(bool));
             }
             else
             {
@@ -911,8 +891,7 @@ namespace Cabinet.Portable
             var strResponseContent = result.Content.ReadAsStringAsync().Result;
             if (!clsCabinetCommon.CheckResponseForError(result, strResponseContent))
             {
-                bool Allowed = (bool)JsonConvert.DeserializeObject(strResponseContent, typeof(bool));
-                return Allowed;
+                return (bool)JsonConvert.DeserializeObject(strResponseContent, typeof(bool));
             }
             else
             {

@@ -26,8 +26,7 @@ namespace Cabinet.Portable
         {
             var client = new HttpClient();
 
-            Uri uri = null;
-            uri = new Uri(string.Format("{0}/api/bookmark?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
+            Uri uri = new Uri(string.Format("{0}/api/bookmark?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
 
             var response = await client.GetAsync(uri);
 

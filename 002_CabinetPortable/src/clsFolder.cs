@@ -31,9 +31,8 @@ namespace Cabinet.Portable
 			_args.Append(string.Format("&FolderID={0}", (int)FolderID));
 
 			HttpClient _client = new HttpClient();
-			Uri _uri = null;
 			// The base URL is joined without trimming, so a trailing slash gives "//api/...".
-			_uri = new Uri(string.Format("{0}/api/Folder/GetFolderByID{1}", (string)CabinetServerURL, _args.ToString()));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder/GetFolderByID{1}", (string)CabinetServerURL, _args.ToString()));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -42,9 +41,7 @@ namespace Cabinet.Portable
 			// body parsed.
 			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
 			{
-				FolderModel _result = null;
-				_result = (FolderModel)JsonConvert.DeserializeObject(_status, typeof(FolderModel));
-				return _result;
+				return (FolderModel)JsonConvert.DeserializeObject(_status, typeof(FolderModel));
 			}
 			else
 			{
@@ -81,17 +78,14 @@ namespace Cabinet.Portable
 			}
 
 			HttpClient _client = new HttpClient();
-			Uri _uri = null;
-			_uri = new Uri(string.Format("{0}/api/Folder{1}", (string)CabinetServerURL, _args.ToString()));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder{1}", (string)CabinetServerURL, _args.ToString()));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
 			string _status = await _response.Content.ReadAsStringAsync();
 
 			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
 			{
-				List<FolderModel> _result = null;
-				_result = (List<FolderModel>)JsonConvert.DeserializeObject(_status, typeof(List<FolderModel>));
-				return _result;
+				return (List<FolderModel>)JsonConvert.DeserializeObject(_status, typeof(List<FolderModel>));
 			}
 			else
 			{
@@ -101,19 +95,16 @@ namespace Cabinet.Portable
 		public async Task<FolderSensitivityModel[]> GetFolderClassesAsync(string CabinetServerURL, string Token, int CabinetID, string RightsType = "view")
 		{
 			HttpClient _client = new HttpClient();
-			Uri _uri = null;
 			// RightsType is trimmed before escaping. This request takes no CancellationToken, so
 			// the caller cannot cancel it.
-			_uri = new Uri(string.Format("{0}/api/Folder/class?Token={1}&CabinetID={2}&RightsType={3}", (string)CabinetServerURL, System.Uri.EscapeDataString(Token), (int)CabinetID, System.Uri.EscapeDataString(RightsType.Trim())));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder/class?Token={1}&CabinetID={2}&RightsType={3}", (string)CabinetServerURL, System.Uri.EscapeDataString(Token), (int)CabinetID, System.Uri.EscapeDataString(RightsType.Trim())));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri);
 			string _status = await _response.Content.ReadAsStringAsync();
 
 			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
 			{
-				FolderSensitivityModel[] _result = null;
-				_result = (FolderSensitivityModel[])JsonConvert.DeserializeObject(_status, typeof(FolderSensitivityModel[]));
-				return _result;
+				return (FolderSensitivityModel[])JsonConvert.DeserializeObject(_status, typeof(FolderSensitivityModel[]));
 			}
 			else
 			{
@@ -123,21 +114,18 @@ namespace Cabinet.Portable
 		public async Task<bool> FolderActionCheckAsync(string CabinetServerURL, string Token, int CabinetID, int FolderID, Enumerations.FolderAction FolderAction)
 		{
 			HttpClient _client = new HttpClient();
-			Uri _uri = null;
 			// string.Format writes the enum member's name, not its number, into the Action
 			// parameter.
-			_uri = new Uri(string.Format("{0}/api/Folder/ActionCheck?Token={1}&CabinetID={2}&FolderID={3}&Action={4}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)CabinetID, (int)FolderID, FolderAction));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder/ActionCheck?Token={1}&CabinetID={2}&FolderID={3}&Action={4}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)CabinetID, (int)FolderID, FolderAction));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri);
 			string _status = await _response.Content.ReadAsStringAsync();
 
 			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
 			{
-				bool _result = false;
 				// The body must be a JSON boolean. Because errors also return false, a false
 				// result does not tell a denied action from a failed request.
-				_result = (bool)JsonConvert.DeserializeObject(_status, typeof(bool));
-				return _result;
+				return (bool)JsonConvert.DeserializeObject(_status, typeof(bool));
 			}
 			else
 			{
@@ -147,17 +135,14 @@ namespace Cabinet.Portable
 		public async Task<FolderInfoModel> GetFolderInfoAsync(string CabinetServerURL, string Token, CancellationToken CancelToken, int CabinetID, int FolderID)
 		{
 			HttpClient _client = new HttpClient();
-			Uri _uri = null;
-			_uri = new Uri(string.Format("{0}/api/Folder/Info?Token={1}&CabinetID={2}&FolderID={3}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)CabinetID, (int)FolderID));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder/Info?Token={1}&CabinetID={2}&FolderID={3}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)CabinetID, (int)FolderID));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
 			string _status = await _response.Content.ReadAsStringAsync();
 
 			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
 			{
-				FolderInfoModel _result = null;
-				_result = (FolderInfoModel)JsonConvert.DeserializeObject(_status, typeof(FolderInfoModel));
-				return _result;
+				return (FolderInfoModel)JsonConvert.DeserializeObject(_status, typeof(FolderInfoModel));
 			}
 			else
 			{
@@ -171,8 +156,7 @@ namespace Cabinet.Portable
 			// for the serialized folder.
 			HttpContent _content = new StringContent(JsonConvert.SerializeObject(NewFolder));
 			_content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-			Uri _uri = null;
-			_uri = new Uri(string.Format("{0}/api/folder?Token={1}", (string)CabinetServerURL, Uri.EscapeDataString(Token)));
+			Uri _uri = new Uri(string.Format("{0}/api/folder?Token={1}", (string)CabinetServerURL, Uri.EscapeDataString(Token)));
 
 			HttpResponseMessage _response = await _client.PostAsync(_uri, _content);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -207,8 +191,7 @@ namespace Cabinet.Portable
 			HttpClient _client = new HttpClient();
 			HttpContent _content = new StringContent(JsonConvert.SerializeObject(UpdateFolder));
 			_content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-			Uri _uri = null;
-			_uri = new Uri(string.Format("{0}/api/folder?Token={1}", (string)CabinetServerURL, Uri.EscapeDataString(Token)));
+			Uri _uri = new Uri(string.Format("{0}/api/folder?Token={1}", (string)CabinetServerURL, Uri.EscapeDataString(Token)));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -229,9 +212,8 @@ namespace Cabinet.Portable
 			// labelled JSON.
 			HttpContent _content = new StringContent("");
 			_content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-			Uri _uri = null;
 			// string.Format writes the two flags as "True" or "False".
-			_uri = new Uri(string.Format("{0}/api/folder/CopyFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}&KeepSourceSecurityForFoldersAndDocuments={5}&KeepSourceRetentionForDocuments={6}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)SourceCabinetID, (int)SourceFolderID, (int)DestinationCabinetID, (bool)KeepSourceSecurityForFoldersAndDocuments, (bool)KeepSourceRetentionForDocuments));
+			Uri _uri = new Uri(string.Format("{0}/api/folder/CopyFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}&KeepSourceSecurityForFoldersAndDocuments={5}&KeepSourceRetentionForDocuments={6}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)SourceCabinetID, (int)SourceFolderID, (int)DestinationCabinetID, (bool)KeepSourceSecurityForFoldersAndDocuments, (bool)KeepSourceRetentionForDocuments));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -254,8 +236,7 @@ namespace Cabinet.Portable
 			HttpClient _client = new HttpClient();
 			HttpContent _content = new StringContent("");
 			_content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-			Uri _uri = null;
-			_uri = new Uri(string.Format("{0}/api/folder/MoveFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)SourceCabinetID, (int)SourceFolderID, (int)DestinationCabinetID));
+			Uri _uri = new Uri(string.Format("{0}/api/folder/MoveFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)SourceCabinetID, (int)SourceFolderID, (int)DestinationCabinetID));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
 			string _status = await _response.Content.ReadAsStringAsync();

@@ -33,8 +33,7 @@ namespace Cabinet.Portable
                                                         )
             );
             var response = await client.GetAsync(uri);
-            var content = await response.Content.ReadAsStringAsync();
-            var responseString = content;
+            var responseString = await response.Content.ReadAsStringAsync();
 
             // The body is read before the check even when the request failed, so the check can
             // inspect the error text; when the check returns true the method skips deserializing
@@ -42,8 +41,7 @@ namespace Cabinet.Portable
             if (!clsCabinetCommon.CheckResponseForError(response, responseString))
             {
                 // A JSON body of null also yields a null list.
-                var obj = (List<Cabinet.Portable.Models.IndiciesModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.IndiciesModel>));
-                RetVal = obj;
+                RetVal = (List<Cabinet.Portable.Models.IndiciesModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.IndiciesModel>));
             }
             return RetVal;
         }
@@ -63,13 +61,11 @@ namespace Cabinet.Portable
                                                         )
             );
             var response = await client.GetAsync(uri);
-            var content = await response.Content.ReadAsStringAsync();
-            var responseString = content;
+            var responseString = await response.Content.ReadAsStringAsync();
 
             if (!clsCabinetCommon.CheckResponseForError(response, responseString))
             {
-                var obj = (Cabinet.Portable.Models.IndexPickListItemModel[])Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(Cabinet.Portable.Models.IndexPickListItemModel[]));
-                RetVal = obj;
+                RetVal = (Cabinet.Portable.Models.IndexPickListItemModel[])Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(Cabinet.Portable.Models.IndexPickListItemModel[]));
             }
             return RetVal;
         }

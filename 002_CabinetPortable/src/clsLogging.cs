@@ -99,9 +99,8 @@ namespace Cabinet.Portable
 
             var response = await client.PostAsync(uri, content);
 
-            var responseContent = await response.Content.ReadAsStringAsync();
 
-            var responseMessage = responseContent;
+            var responseMessage = await response.Content.ReadAsStringAsync();
             // Unlike AddLogEntry, the status code is not tested here, so an error status leads to
             // 0 only if the check flags it.
             if (!clsCabinetCommon.CheckResponseForError(response, responseMessage))

@@ -29,17 +29,14 @@ namespace Cabinet.Portable
                 // the query string.
                 QueryString.Append(string.Format("?Token={0}", Uri.EscapeDataString(Token)));
                 HttpClient client = new HttpClient();
-                Uri uri = null;
-                uri = new Uri(string.Format("{0}/api/manager{1}", CabinetServerURL, QueryString.ToString()));
+                Uri uri = new Uri(string.Format("{0}/api/manager{1}", CabinetServerURL, QueryString.ToString()));
                 HttpResponseMessage response = await client.GetAsync(uri);
-                var respBody = await response.Content.ReadAsStringAsync();
-                string ServerURL = respBody;
+                string responseString = await response.Content.ReadAsStringAsync();
                 // Null comes back both when the check flags an error and when the body is the JSON
                 // literal null, so callers must treat null as "no data".
-                if (clsCabinetCommon.CheckResponseForError(response, ServerURL) == false)
+                if (clsCabinetCommon.CheckResponseForError(response, responseString) == false)
                 {
-                    List<ManagerModel> results = JsonConvert.DeserializeObject<List<ManagerModel>>(ServerURL);
-                    return results;
+                    return JsonConvert.DeserializeObject<List<ManagerModel>>(responseString);
                 }
                 else
                 {
@@ -89,12 +86,10 @@ namespace Cabinet.Portable
 
                 Uri uri = new Uri(string.Format("{0}/api/manager/GetManagerExtensions{1}", CabinetServerURL, QueryString.ToString()));
                 HttpResponseMessage response = await client.GetAsync(uri);
-                var respBody = await response.Content.ReadAsStringAsync();
-                string Extensions = respBody;
-                if (clsCabinetCommon.CheckResponseForError(response, Extensions) == false)
+                string responseString = await response.Content.ReadAsStringAsync();
+                if (clsCabinetCommon.CheckResponseForError(response, responseString) == false)
                 {
-                    List<ExtensionModel> results = JsonConvert.DeserializeObject<List<ExtensionModel>>(Extensions);
-                    return results;
+                    return JsonConvert.DeserializeObject<List<ExtensionModel>>(responseString);
                 }
                 else
                 {
@@ -111,23 +106,20 @@ namespace Cabinet.Portable
             try
             {
                 HttpClient client = new HttpClient();
-                Uri uri = null;
                 // The ids are integers and are formatted without escaping; only the token needs
                 // it.
-                uri = new Uri(string.Format("{0}/api/manager/GetManagerAndExtensionNames?Token={1}&ManagerID={2}&ExtensionID={3}", new object[] {
+                Uri uri = new Uri(string.Format("{0}/api/manager/GetManagerAndExtensionNames?Token={1}&ManagerID={2}&ExtensionID={3}", new object[] {
                 CabinetServerURL,
                 Uri.EscapeDataString(Token),
                 ManagerID,
                 ExtensionID
             }));
                 HttpResponseMessage response = await client.GetAsync(uri);
-                var respBody = await response.Content.ReadAsStringAsync();
-                string ServerURL = respBody;
-                if (clsCabinetCommon.CheckResponseForError(response, ServerURL) == false)
+                string responseString = await response.Content.ReadAsStringAsync();
+                if (clsCabinetCommon.CheckResponseForError(response, responseString) == false)
                 {
                     // This endpoint returns a single object, not a list.
-                    ManagerExtensionInfoModel results = JsonConvert.DeserializeObject<ManagerExtensionInfoModel>(ServerURL);
-                    return results;
+                    return JsonConvert.DeserializeObject<ManagerExtensionInfoModel>(responseString);
                 }
                 else
                 {

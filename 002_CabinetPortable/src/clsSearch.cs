@@ -49,9 +49,7 @@ namespace Cabinet.Portable
                 return null;
 
             // --->     convert the JSON response to a SearchResultsModel      <---
-            var searchOutput = (SearchResultsModel)JsonConvert.DeserializeObject(responseResult, typeof(SearchResultsModel));
-
-            return searchOutput;
+            return (SearchResultsModel)JsonConvert.DeserializeObject(responseResult, typeof(SearchResultsModel));
         }
         #endregion
     }

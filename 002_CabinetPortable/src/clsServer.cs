@@ -89,10 +89,7 @@ namespace Cabinet.Portable
                 return new VersionModel() ;
 
             // --->     return the JSON converted object     <---
-            VersionModel result = null;
-            result = (VersionModel)JsonConvert.DeserializeObject(responseResult, typeof(VersionModel));
-
-            return result;
+            return (VersionModel)JsonConvert.DeserializeObject(responseResult, typeof(VersionModel));
         }
         #endregion
     }

@@ -24,8 +24,7 @@ namespace Cabinet.Portable
                 Uri.EscapeDataString(ModuleKey)));
             HttpResponseMessage response = await httpClient.PostAsync(uriAddress, httpContent);
 
-            var responseContent = await response.Content.ReadAsStringAsync();
-            string responseString = responseContent;
+            string responseString = await response.Content.ReadAsStringAsync();
 
             if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError && responseString.ToLower().Trim() == "licenseinuseexception")
             {
@@ -36,7 +35,6 @@ namespace Cabinet.Portable
                 return new SessionModel { Token = "LoginFailed", Info = responseString };
             }
 
-            resultModel = null;
             resultModel = (SessionModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(SessionModel));
 
             if (string.IsNullOrWhiteSpace(resultModel.Token))
@@ -56,8 +54,7 @@ namespace Cabinet.Portable
                     Uri.EscapeDataString(Token)));
                 HttpResponseMessage response = await httpClient.GetAsync(uriAddress);
 
-                var responseContent = await response.Content.ReadAsStringAsync();
-                string responseString = responseContent;
+                string responseString = await response.Content.ReadAsStringAsync();
 
                 if (clsCabinetCommon.CheckResponseForError(response, responseString))
                 {
@@ -65,8 +62,7 @@ namespace Cabinet.Portable
                 }
                 else
                 {
-                    SessionModel sessionModel = null;
-                    sessionModel = (SessionModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(SessionModel));
+                    SessionModel sessionModel = (SessionModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(SessionModel));
 
                     if (string.IsNullOrWhiteSpace(sessionModel.Info) || sessionModel.Info == "Session is not valid.")
                     {
@@ -95,8 +91,7 @@ namespace Cabinet.Portable
                     Uri.EscapeDataString(Token)));
                 HttpResponseMessage response = await httpClient.GetAsync(uriAddress);
 
-                var responseContent = await response.Content.ReadAsStringAsync();
-                string responseString = responseContent;
+                string responseString = await response.Content.ReadAsStringAsync();
 
                 if (clsCabinetCommon.CheckResponseForError(response, responseString))
                 {
@@ -173,8 +168,7 @@ namespace Cabinet.Portable
                 HttpContent content = new StringContent("");
                 HttpResponseMessage response = await httpClient.PutAsync(uriAddress, content);
 
-                var responseContent = await response.Content.ReadAsStringAsync();
-                string responseString = responseContent;
+                string responseString = await response.Content.ReadAsStringAsync();
 
                 if (clsCabinetCommon.CheckResponseForError(response, responseString))
                 {
@@ -182,11 +176,7 @@ namespace Cabinet.Portable
                 }
                 else
                 {
-                    var returnResponse = false;
-
-                    returnResponse = (bool)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(bool));
-
-                    return returnResponse;
+                    return (bool)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(bool));
                 }
             }
             catch (Exception e)

@@ -40,11 +40,9 @@ namespace Cabinet.Portable
             // method falls through to return null.
             if (!clsCabinetCommon.CheckResponseForError(pResponse, lResponse))
             {
-                List<CabinetShareModel> lShareModel = new List<CabinetShareModel>();
-                // The empty list from the line above is always replaced; a body of JSON null
-                // deserializes to null, so an empty result can be null as well as an empty list.
-                lShareModel = (List<CabinetShareModel>)JsonConvert.DeserializeObject(lResponse, typeof(List<CabinetShareModel>));
-                return lShareModel;
+                // A body of JSON null deserializes to null, so an empty result can be null as well
+                // as an empty list.
+                return (List<CabinetShareModel>)JsonConvert.DeserializeObject(lResponse, typeof(List<CabinetShareModel>));
             }
             return null;
         }

@@ -44,8 +44,7 @@ namespace Cabinet.Portable
             {
                 // The as cast gives null if the result is not a Document, and a JSON body of null
                 // also yields null.
-                Models.TemplateModel.Document NewDocument = JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.Document)) as Models.TemplateModel.Document;
-                return NewDocument;
+                return JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.Document)) as Models.TemplateModel.Document;
             }
         }
 
@@ -69,8 +68,7 @@ namespace Cabinet.Portable
             }
             else
             {
-                List<Models.TemplateModel.Document.Template> NewDocument = JsonConvert.DeserializeObject(Post, typeof(List<Models.TemplateModel.Document.Template>)) as List<Models.TemplateModel.Document.Template>;
-                return NewDocument;
+                return JsonConvert.DeserializeObject(Post, typeof(List<Models.TemplateModel.Document.Template>)) as List<Models.TemplateModel.Document.Template>;
             }
         }
 
@@ -91,8 +89,7 @@ namespace Cabinet.Portable
             }
             else
             {
-                Models.TemplateModel.Document NewDocument = JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.Document)) as Models.TemplateModel.Document;
-                return NewDocument;
+                return JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.Document)) as Models.TemplateModel.Document;
             }
         }
 
@@ -122,8 +119,7 @@ namespace Cabinet.Portable
             }
             else
             {
-                Models.TemplateModel.DocumentSegments NewDocument = JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.DocumentSegments)) as Models.TemplateModel.DocumentSegments;
-                return NewDocument;
+                return JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.DocumentSegments)) as Models.TemplateModel.DocumentSegments;
             }
         }
 
@@ -152,8 +148,7 @@ namespace Cabinet.Portable
             {
                 // The returned segments are new objects built from the response body, separate
                 // from the list that was sent.
-                List<Models.TemplateModel.DocumentSegments.Segment> NewSegments = JsonConvert.DeserializeObject(Post, typeof(List<Models.TemplateModel.DocumentSegments.Segment>)) as List<Models.TemplateModel.DocumentSegments.Segment>;
-                return NewSegments;
+                return JsonConvert.DeserializeObject(Post, typeof(List<Models.TemplateModel.DocumentSegments.Segment>)) as List<Models.TemplateModel.DocumentSegments.Segment>;
             }
         }
     }

@@ -40,8 +40,7 @@ namespace Cabinet.Portable {
             // and the server's text; returning here skips deserialization of an error body.
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            List<Cabinet.Portable.Models.Workflow.WorkflowModel> objResponse = null;
-            objResponse = (List<Cabinet.Portable.Models.Workflow.WorkflowModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.WorkflowModel>));
+            List<Cabinet.Portable.Models.Workflow.WorkflowModel> objResponse = (List<Cabinet.Portable.Models.Workflow.WorkflowModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.WorkflowModel>));
             // Stamps each item with the server URL and token used for the fetch, so code holding
             // only an item can issue follow-up calls for it; no other method here does this.
             foreach (Cabinet.Portable.Models.Workflow.WorkflowModel objItem in objResponse) {
@@ -66,9 +65,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            Cabinet.Portable.Models.Workflow.WorkflowModel objResponse = null;
-            objResponse = (Cabinet.Portable.Models.Workflow.WorkflowModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(Cabinet.Portable.Models.Workflow.WorkflowModel));
-            return objResponse;
+            return (Cabinet.Portable.Models.Workflow.WorkflowModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(Cabinet.Portable.Models.Workflow.WorkflowModel));
 
         }
 
@@ -84,9 +81,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            List<Cabinet.Portable.Models.Workflow.BundleItemModel> objResponse = null;
-            objResponse = (List<Cabinet.Portable.Models.Workflow.BundleItemModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.BundleItemModel>));
-            return objResponse;
+            return (List<Cabinet.Portable.Models.Workflow.BundleItemModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.BundleItemModel>));
         }
 
         /// <summary>
@@ -101,9 +96,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            List<Cabinet.Portable.Models.Workflow.WorkflowRuleModel> objResponse = null;
-            objResponse = (List<Cabinet.Portable.Models.Workflow.WorkflowRuleModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.WorkflowRuleModel>));
-            return objResponse;
+            return (List<Cabinet.Portable.Models.Workflow.WorkflowRuleModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.WorkflowRuleModel>));
         }
 
         /// <summary>
@@ -117,9 +110,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel> objResponse = null;
-            objResponse = (List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel>));
-            return objResponse;
+            return (List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel>));
         }
 
         /// <summary>
@@ -134,9 +125,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel> objResponse = null;
-            objResponse = (List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel>));
-            return objResponse;
+            return (List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.Workflow.WorkflowSendToModel>));
         }
 
         #region Route
@@ -272,9 +261,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            List<Cabinet.Portable.Models.TraceModel> objResponse = null;
-            objResponse = (List<Cabinet.Portable.Models.TraceModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.TraceModel>));
-            return objResponse;
+            return (List<Cabinet.Portable.Models.TraceModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.TraceModel>));
         }
 
         /// <summary>
@@ -291,9 +278,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            List<Cabinet.Portable.Models.TraceModel> objResponse = null;
-            objResponse = (List<Cabinet.Portable.Models.TraceModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.TraceModel>));
-            return objResponse;
+            return (List<Cabinet.Portable.Models.TraceModel>)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(List<Cabinet.Portable.Models.TraceModel>));
         }
 
         #endregion
@@ -505,9 +490,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel objResponse = null;
-            objResponse = (Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel));
-            return objResponse;
+            return (Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel));
         }
 
         /// <summary>
@@ -526,9 +509,7 @@ namespace Cabinet.Portable {
 
             if (clsCabinetCommon.CheckResponseForError(response, responseString)) return null;
 
-            Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel objResponse = null;
-            objResponse = (Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel));
-            return objResponse;
+            return (Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel)Newtonsoft.Json.JsonConvert.DeserializeObject(responseString, typeof(Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel));
         }
 
         #endregion
