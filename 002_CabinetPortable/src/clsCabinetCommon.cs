@@ -23,9 +23,6 @@ namespace Cabinet.Portable
         /// </summary>
         public static bool CheckResponseForError(HttpResponseMessage response, string responseText)
         {
-            bool myReturnVal;
-
-            myReturnVal = false;
             // The invalid-token test must come before the generic 500 handling below, otherwise
             // that case would throw with the raw body as its message.
             if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError)
@@ -76,7 +73,7 @@ namespace Cabinet.Portable
                 throw new Exception(string.Format("Server returned status code {0} {1}.", (int)response.StatusCode, response.StatusCode));
             }
 
-            return myReturnVal;
+            return false;
         }
 
         #region Global Events

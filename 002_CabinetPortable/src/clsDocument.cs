@@ -785,7 +785,7 @@ namespace Cabinet.Portable
             //Build the URL
             string pURL = string.Format("{0}/api/document/GetKeywords?Token={1}&CabinetID={2}&DocumentID={3}",
                 CabinetServerURL,
-                (Uri.EscapeDataString(Token)).ToString(),
+                Uri.EscapeDataString(Token),
                 CabinetID,
                 DocumentID);
 
@@ -816,7 +816,7 @@ namespace Cabinet.Portable
 
             string pURL = string.Format("{0}/api/document/SetKeywords?Token={1}&CabinetID={2}&DocumentID={3}",
                 CabinetServerURL,
-                (Uri.EscapeDataString(Token)).ToString(),
+                Uri.EscapeDataString(Token),
                 CabinetID,
                 DocumentID);
 

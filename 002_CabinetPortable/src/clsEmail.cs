@@ -60,15 +60,14 @@ namespace Cabinet.Portable
 
             var client = new HttpClient();
 
-            var obj = new HttpContent[1];
-            obj[0] = new StringContent(JsonConvert.SerializeObject(aModel));
-            obj[0].Headers.ContentType = new MediaTypeHeaderValue("application/json");
+            HttpContent content = new StringContent(JsonConvert.SerializeObject(aModel));
+            content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
             Uri uri = new Uri(string.Format("{0}/api/Miscellaneous/SendEmail?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
 
             // A 500 raises with the body as its message, and the shared error check raises for any
             // other error status; only a success returns the string "true".
-            var response = await client.PostAsync(uri, obj[0]);
+            var response = await client.PostAsync(uri, content);
             string result = await response.Content.ReadAsStringAsync();
 
             if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError)

@@ -52,13 +52,12 @@ namespace Cabinet.Portable
         {
             var client = new HttpClient();
 
-            var obj = new HttpContent[1];
-            obj[0] = new StringContent(JsonConvert.SerializeObject(Favorite));
-            obj[0].Headers.ContentType = new MediaTypeHeaderValue("application/json");
+            HttpContent content = new StringContent(JsonConvert.SerializeObject(Favorite));
+            content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
             Uri uri = new Uri(string.Format("{0}/api/bookmark?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
 
-            var response = await client.PostAsync(uri, obj[0]);
+            var response = await client.PostAsync(uri, content);
             string result = await response.Content.ReadAsStringAsync();
 
             // The new ID arrives as a JSON string, so quotes and backslashes are stripped first: a

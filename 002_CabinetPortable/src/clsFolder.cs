@@ -27,12 +27,12 @@ namespace Cabinet.Portable
 			// query, and it throws ArgumentNullException for a null token. The ID values are ints
 			// and need no escaping.
 			_args.Append(string.Format("?Token={0}", Uri.EscapeDataString(Token)));
-			_args.Append(string.Format("&CabinetID={0}", (int)CabinetID));
-			_args.Append(string.Format("&FolderID={0}", (int)FolderID));
+			_args.Append(string.Format("&CabinetID={0}", CabinetID));
+			_args.Append(string.Format("&FolderID={0}", FolderID));
 
 			HttpClient _client = new HttpClient();
 			// The base URL is joined without trimming, so a trailing slash gives "//api/...".
-			Uri _uri = new Uri(string.Format("{0}/api/Folder/GetFolderByID{1}", (string)CabinetServerURL, _args.ToString()));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder/GetFolderByID{1}", CabinetServerURL, _args.ToString()));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -57,7 +57,7 @@ namespace Cabinet.Portable
 		{
 			StringBuilder _args = new StringBuilder();
 			_args.Append(string.Format("?Token={0}", Uri.EscapeDataString(Token)));
-			_args.Append(string.Format("&CabinetID={0}", (int)CabinetID));
+			_args.Append(string.Format("&CabinetID={0}", CabinetID));
 
 			// Blank or whitespace-only search text is left out, though a non-blank value is sent
 			// untrimmed. A null SearchValue throws NullReferenceException here.
@@ -65,10 +65,10 @@ namespace Cabinet.Portable
 			{
 				_args.Append(string.Format("&SearchValue={0}", Uri.EscapeDataString(SearchValue)));
 			}
-			_args.Append(string.Format("&PageNumber={0}", (int)PageNumber));
-			_args.Append(string.Format("&PageSize={0}", (int)PageSize));
+			_args.Append(string.Format("&PageNumber={0}", PageNumber));
+			_args.Append(string.Format("&PageSize={0}", PageSize));
 			// SearchIndex is always sent, so the default -1 reaches the server too.
-			_args.Append(string.Format("&SearchIndex={0}", (int)SearchIndex));
+			_args.Append(string.Format("&SearchIndex={0}", SearchIndex));
 
 			// A blank or whitespace-only sort column is left out, and a null one throws
 			// NullReferenceException.
@@ -78,7 +78,7 @@ namespace Cabinet.Portable
 			}
 
 			HttpClient _client = new HttpClient();
-			Uri _uri = new Uri(string.Format("{0}/api/Folder{1}", (string)CabinetServerURL, _args.ToString()));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder{1}", CabinetServerURL, _args.ToString()));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -97,7 +97,7 @@ namespace Cabinet.Portable
 			HttpClient _client = new HttpClient();
 			// RightsType is trimmed before escaping. This request takes no CancellationToken, so
 			// the caller cannot cancel it.
-			Uri _uri = new Uri(string.Format("{0}/api/Folder/class?Token={1}&CabinetID={2}&RightsType={3}", (string)CabinetServerURL, System.Uri.EscapeDataString(Token), (int)CabinetID, System.Uri.EscapeDataString(RightsType.Trim())));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder/class?Token={1}&CabinetID={2}&RightsType={3}", CabinetServerURL, System.Uri.EscapeDataString(Token), CabinetID, System.Uri.EscapeDataString(RightsType.Trim())));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -116,7 +116,7 @@ namespace Cabinet.Portable
 			HttpClient _client = new HttpClient();
 			// string.Format writes the enum member's name, not its number, into the Action
 			// parameter.
-			Uri _uri = new Uri(string.Format("{0}/api/Folder/ActionCheck?Token={1}&CabinetID={2}&FolderID={3}&Action={4}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)CabinetID, (int)FolderID, FolderAction));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder/ActionCheck?Token={1}&CabinetID={2}&FolderID={3}&Action={4}", CabinetServerURL, Uri.EscapeDataString(Token), CabinetID, FolderID, FolderAction));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -135,7 +135,7 @@ namespace Cabinet.Portable
 		public async Task<FolderInfoModel> GetFolderInfoAsync(string CabinetServerURL, string Token, CancellationToken CancelToken, int CabinetID, int FolderID)
 		{
 			HttpClient _client = new HttpClient();
-			Uri _uri = new Uri(string.Format("{0}/api/Folder/Info?Token={1}&CabinetID={2}&FolderID={3}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)CabinetID, (int)FolderID));
+			Uri _uri = new Uri(string.Format("{0}/api/Folder/Info?Token={1}&CabinetID={2}&FolderID={3}", CabinetServerURL, Uri.EscapeDataString(Token), CabinetID, FolderID));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -156,7 +156,7 @@ namespace Cabinet.Portable
 			// for the serialized folder.
 			HttpContent _content = new StringContent(JsonConvert.SerializeObject(NewFolder));
 			_content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-			Uri _uri = new Uri(string.Format("{0}/api/folder?Token={1}", (string)CabinetServerURL, Uri.EscapeDataString(Token)));
+			Uri _uri = new Uri(string.Format("{0}/api/folder?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
 
 			HttpResponseMessage _response = await _client.PostAsync(_uri, _content);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -191,7 +191,7 @@ namespace Cabinet.Portable
 			HttpClient _client = new HttpClient();
 			HttpContent _content = new StringContent(JsonConvert.SerializeObject(UpdateFolder));
 			_content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-			Uri _uri = new Uri(string.Format("{0}/api/folder?Token={1}", (string)CabinetServerURL, Uri.EscapeDataString(Token)));
+			Uri _uri = new Uri(string.Format("{0}/api/folder?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -213,7 +213,7 @@ namespace Cabinet.Portable
 			HttpContent _content = new StringContent("");
 			_content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
 			// string.Format writes the two flags as "True" or "False".
-			Uri _uri = new Uri(string.Format("{0}/api/folder/CopyFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}&KeepSourceSecurityForFoldersAndDocuments={5}&KeepSourceRetentionForDocuments={6}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)SourceCabinetID, (int)SourceFolderID, (int)DestinationCabinetID, (bool)KeepSourceSecurityForFoldersAndDocuments, (bool)KeepSourceRetentionForDocuments));
+			Uri _uri = new Uri(string.Format("{0}/api/folder/CopyFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}&KeepSourceSecurityForFoldersAndDocuments={5}&KeepSourceRetentionForDocuments={6}", CabinetServerURL, Uri.EscapeDataString(Token), SourceCabinetID, SourceFolderID, DestinationCabinetID, KeepSourceSecurityForFoldersAndDocuments, KeepSourceRetentionForDocuments));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
 			string _status = await _response.Content.ReadAsStringAsync();
@@ -236,7 +236,7 @@ namespace Cabinet.Portable
 			HttpClient _client = new HttpClient();
 			HttpContent _content = new StringContent("");
 			_content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-			Uri _uri = new Uri(string.Format("{0}/api/folder/MoveFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}", (string)CabinetServerURL, Uri.EscapeDataString(Token), (int)SourceCabinetID, (int)SourceFolderID, (int)DestinationCabinetID));
+			Uri _uri = new Uri(string.Format("{0}/api/folder/MoveFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}", CabinetServerURL, Uri.EscapeDataString(Token), SourceCabinetID, SourceFolderID, DestinationCabinetID));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
 			string _status = await _response.Content.ReadAsStringAsync();

@@ -39,11 +39,9 @@ namespace Cabinet.Portable
             int FolderID)
         {
             System.Net.Http.HttpClient oHTTP = new System.Net.Http.HttpClient();
-            Uri URI = null;
+            Uri URI;
             System.Net.Http.HttpResponseMessage Response;
             string ResponseString;
-
-            List<NoteModel> Notes;
 
             // CabinetServerURL is inserted as given, so it should carry no trailing slash; only
             // Token is escaped, so a token of "a b" goes out as "a%20b", while the enum is written
@@ -68,11 +66,9 @@ namespace Cabinet.Portable
             {
                 // The "as" cast gives null when the body is not a list, as with a JSON null, so
                 // callers can receive null even on a successful response.
-                Notes = JsonConvert.DeserializeObject(
+                return JsonConvert.DeserializeObject(
                         ResponseString,
                         typeof(List<NoteModel>)) as List<NoteModel>;
-
-                return Notes;
             }
 
             // Reached only when the check reports an error; null then stands for failure.

@@ -234,8 +234,6 @@ namespace Cabinet.Portable {
                 else return false;
             } else {
                 HttpClient client = new HttpClient();
-                HttpContent content = new StringContent("");
-                content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 // DeleteAsync takes no content, so the release request is the URI alone with the
                 // same token and main id as the hold.
                 HttpResponseMessage response = await client.DeleteAsync(new Uri(string.Format("{0}/api/workflow/SetHoldStatus?Token={1}&WFMainID={2}", CabinetServerURL, Uri.EscapeDataString(Token), WFMainID)));
@@ -308,8 +306,6 @@ namespace Cabinet.Portable {
         /// </summary>
         public async Task<bool> RemoveBundleItemAsync(string CabinetServerURL, string Token, int WFMainID, int CabinetID, int DocumentID) {
             HttpClient client = new HttpClient();
-            HttpContent content = new StringContent("");
-            content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
             HttpResponseMessage response = await client.DeleteAsync(new Uri(string.Format("{0}/api/workflow/BundleItem?Token={1}&WFMainID={2}&CabinetID={3}&DocumentID={4}", CabinetServerURL, Uri.EscapeDataString(Token), WFMainID, CabinetID, DocumentID)));
             string responseString = await response.Content.ReadAsStringAsync();
 
@@ -481,10 +477,7 @@ namespace Cabinet.Portable {
         public async Task<Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel> PreProcessRouteRuleAsync(string CabinetServerURL, string Token, int RuleID) {
 
             HttpClient client = new HttpClient();
-            HttpContent content = new StringContent("");
-            content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
-            // The request is a GET, so only the query string reaches the server; the content
-            // object built above is not attached to it.
+            // The request is a GET, so only the query string reaches the server.
             HttpResponseMessage response = await client.GetAsync(new Uri(string.Format("{0}/api/workflow/PreProcessRouteRule?Token={1}&RuleID={2}", CabinetServerURL, Uri.EscapeDataString(Token), RuleID)));
             string responseString = await response.Content.ReadAsStringAsync();
 
@@ -500,8 +493,6 @@ namespace Cabinet.Portable {
         public async Task<Cabinet.Portable.Models.Workflow.PreProcessRouteRuleModel> PreProcessRouteRuleAsync(string CabinetServerURL, string Token, int WFItemID, Cabinet.Portable.Models.Workflow.Enumerations.WorkflowActionType WorkflowActionType) {
 
             HttpClient client = new HttpClient();
-            HttpContent content = new StringContent("");
-            content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
             // The action enum is sent as its integer value, matching how the process-route calls
             // send it.
             HttpResponseMessage response = await client.GetAsync(new Uri(string.Format("{0}/api/workflow/PreProcessRouteRule?Token={1}&WFItemID={2}&WorkflowActionType={3}", CabinetServerURL, Uri.EscapeDataString(Token), WFItemID, (int)WorkflowActionType)));

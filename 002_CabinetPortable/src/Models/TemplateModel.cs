@@ -161,7 +161,7 @@ namespace Cabinet.Portable.Models
                         // extension the icon name is exactly the normalized extension.
                         string format = ExtensionName.Trim().ToLower();
                       
-                        switch (ExtensionName.Trim().ToLower())
+                        switch (format)
                         {
 
                             // Image Extensions

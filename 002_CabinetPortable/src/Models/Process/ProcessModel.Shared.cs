@@ -218,10 +218,9 @@ namespace Cabinet.Portable.Models.Process {
                 // FileExtension must have no leading dot: it is trimmed and lowercased, so " PDF "
                 // matches pdf, but ".pdf" falls to the unknown icon.
                 string extType = FileExtension.Trim().ToLower();
-                string ext = FileExtension.Trim().ToLower();
 
 
-                switch (ext)
+                switch (extType)
                 {
                     case "xfm":
                         imagepath = string.Format("ms-appx:///Assets/document/document_{0}.png", extType);
