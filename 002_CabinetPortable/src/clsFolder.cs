@@ -35,13 +35,13 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/Folder/GetFolderByID{1}", CabinetServerURL, _args.ToString()));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
 			// A false result from CheckResponseForError counts as success, so only then is the
 			// body parsed.
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
-				return (FolderModel)JsonConvert.DeserializeObject(_status, typeof(FolderModel));
+				return (FolderModel)JsonConvert.DeserializeObject(_responseString, typeof(FolderModel));
 			}
 			else
 			{
@@ -81,11 +81,11 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/Folder{1}", CabinetServerURL, _args.ToString()));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
-				return (List<FolderModel>)JsonConvert.DeserializeObject(_status, typeof(List<FolderModel>));
+				return (List<FolderModel>)JsonConvert.DeserializeObject(_responseString, typeof(List<FolderModel>));
 			}
 			else
 			{
@@ -100,11 +100,11 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/Folder/class?Token={1}&CabinetID={2}&RightsType={3}", CabinetServerURL, System.Uri.EscapeDataString(Token), CabinetID, System.Uri.EscapeDataString(RightsType.Trim())));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
-				return (FolderSensitivityModel[])JsonConvert.DeserializeObject(_status, typeof(FolderSensitivityModel[]));
+				return (FolderSensitivityModel[])JsonConvert.DeserializeObject(_responseString, typeof(FolderSensitivityModel[]));
 			}
 			else
 			{
@@ -119,13 +119,13 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/Folder/ActionCheck?Token={1}&CabinetID={2}&FolderID={3}&Action={4}", CabinetServerURL, Uri.EscapeDataString(Token), CabinetID, FolderID, FolderAction));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
 				// The body must be a JSON boolean. Because errors also return false, a false
 				// result does not tell a denied action from a failed request.
-				return (bool)JsonConvert.DeserializeObject(_status, typeof(bool));
+				return (bool)JsonConvert.DeserializeObject(_responseString, typeof(bool));
 			}
 			else
 			{
@@ -138,11 +138,11 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/Folder/Info?Token={1}&CabinetID={2}&FolderID={3}", CabinetServerURL, Uri.EscapeDataString(Token), CabinetID, FolderID));
 
 			HttpResponseMessage _response = await _client.GetAsync(_uri, CancelToken);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
-				return (FolderInfoModel)JsonConvert.DeserializeObject(_status, typeof(FolderInfoModel));
+				return (FolderInfoModel)JsonConvert.DeserializeObject(_responseString, typeof(FolderInfoModel));
 			}
 			else
 			{
@@ -159,9 +159,9 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/folder?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
 
 			HttpResponseMessage _response = await _client.PostAsync(_uri, _content);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
 				// This 500 check runs only after CheckResponseForError found no error, so a 500 it
 				// did not flag still yields 0 instead of a parse attempt.
@@ -174,7 +174,7 @@ namespace Cabinet.Portable
 					// The body is read as the new ID, possibly JSON-quoted. Quotes and backslashes
 					// are stripped, so "\"42\"" becomes 42, and non-numeric text throws
 					// FormatException.
-					return Convert.ToInt32(_status.Replace("\"", "").Replace("\\", ""));
+					return Convert.ToInt32(_responseString.Replace("\"", "").Replace("\\", ""));
 				}
 			}
 			else
@@ -194,9 +194,9 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/folder?Token={1}", CabinetServerURL, Uri.EscapeDataString(Token)));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
 				return true;
 			}
@@ -216,9 +216,9 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/folder/CopyFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}&KeepSourceSecurityForFoldersAndDocuments={5}&KeepSourceRetentionForDocuments={6}", CabinetServerURL, Uri.EscapeDataString(Token), SourceCabinetID, SourceFolderID, DestinationCabinetID, KeepSourceSecurityForFoldersAndDocuments, KeepSourceRetentionForDocuments));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
 				return true;
 			}
@@ -239,9 +239,9 @@ namespace Cabinet.Portable
 			Uri _uri = new Uri(string.Format("{0}/api/folder/MoveFolder?Token={1}&SourceCabinetID={2}&SourceFolderID={3}&DestinationCabinetID={4}", CabinetServerURL, Uri.EscapeDataString(Token), SourceCabinetID, SourceFolderID, DestinationCabinetID));
 
 			HttpResponseMessage _response = await _client.PutAsync(_uri, _content);
-			string _status = await _response.Content.ReadAsStringAsync();
+			string _responseString = await _response.Content.ReadAsStringAsync();
 
-			if (!clsCabinetCommon.CheckResponseForError(_response, _status))
+			if (!clsCabinetCommon.CheckResponseForError(_response, _responseString))
 			{
 				return true;
 			}

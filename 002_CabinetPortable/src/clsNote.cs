@@ -85,7 +85,7 @@ namespace Cabinet.Portable
         /// <returns>Int32 - the ID of the Note object in the Cabinet database</returns>
         public async Task<int> AddNoteAsync(string CabinetServerURL, string Token, NoteModel NewNote)
         {
-            System.Net.Http.HttpClient oHTTPPOST = new System.Net.Http.HttpClient();
+            System.Net.Http.HttpClient oHTTP = new System.Net.Http.HttpClient();
             // The whole NoteModel is serialized to JSON, and the media type is set explicitly
             // because StringContent otherwise labels the body as text/plain.
             System.Net.Http.HttpContent Content = new System.Net.Http.StringContent(JsonConvert.SerializeObject(NewNote));
@@ -96,7 +96,7 @@ namespace Cabinet.Portable
                 CabinetServerURL, 
                 Uri.EscapeDataString(Token)));
 
-            System.Net.Http.HttpResponseMessage Response = await oHTTPPOST.PostAsync(URI, Content);
+            System.Net.Http.HttpResponseMessage Response = await oHTTP.PostAsync(URI, Content);
 
             string ResponseString = await Response.Content.ReadAsStringAsync();
 
@@ -122,7 +122,7 @@ namespace Cabinet.Portable
         /// <returns>Boolean</returns>
         public async Task<bool> UpdateNoteAsync(string CabinetServerURL, string Token, NoteModel Note)
         {
-            System.Net.Http.HttpClient oHTTPPOST = new System.Net.Http.HttpClient();
+            System.Net.Http.HttpClient oHTTP = new System.Net.Http.HttpClient();
             System.Net.Http.HttpContent Content = new System.Net.Http.StringContent(JsonConvert.SerializeObject(Note));
             Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
 
@@ -133,7 +133,7 @@ namespace Cabinet.Portable
 
             // The update goes out as PUT with the serialized note as its body, so the server
             // matches the existing note from the data inside the model.
-            System.Net.Http.HttpResponseMessage Response = await oHTTPPOST.PutAsync(URI, Content);
+            System.Net.Http.HttpResponseMessage Response = await oHTTP.PutAsync(URI, Content);
 
             string ResponseString = await Response.Content.ReadAsStringAsync();
 
@@ -158,7 +158,7 @@ namespace Cabinet.Portable
         /// <returns>Boolean</returns>
         public async Task<bool> DeleteNoteAsync(string CabinetServerURL, string Token, int NoteID, Enumerations.NoteType NoteType)
         {
-            System.Net.Http.HttpClient oHTTPPOST = new System.Net.Http.HttpClient();
+            System.Net.Http.HttpClient oHTTP = new System.Net.Http.HttpClient();
 
             // DELETE carries no body, so the note ID and its type travel in the query string;
             // NoteType must be the same one used when the ID was fetched.
@@ -169,7 +169,7 @@ namespace Cabinet.Portable
                 NoteID, 
                 NoteType));
 
-            System.Net.Http.HttpResponseMessage Response = await oHTTPPOST.DeleteAsync(URI);
+            System.Net.Http.HttpResponseMessage Response = await oHTTP.DeleteAsync(URI);
 
             string ResponseString = await Response.Content.ReadAsStringAsync();
 

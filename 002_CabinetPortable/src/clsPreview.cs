@@ -47,12 +47,12 @@ namespace Cabinet.Portable
 
         public async Task<Stream> GetDocumentPreviewPageAsync(String CabinetServerURL, string Token, int CabinetID, int DocumentID, int PageNumber, clsDocument.ProgressCallback progress, ColorMode ReturnColorMode = ColorMode.Original, SizeMode ReturnSizeMode = SizeMode.size640x480, int RotationDegrees = 0, ImageFormatMode ReturnImageFormat = ImageFormatMode.Jpeg)
         {
-            Uri ProcessUploadURI = new Uri(this.GetDocumentPreviewPageURL(CabinetServerURL, Token, CabinetID, DocumentID, PageNumber, ReturnColorMode, ReturnSizeMode, RotationDegrees, ReturnImageFormat));
+            Uri PreviewURI = new Uri(this.GetDocumentPreviewPageURL(CabinetServerURL, Token, CabinetID, DocumentID, PageNumber, ReturnColorMode, ReturnSizeMode, RotationDegrees, ReturnImageFormat));
 
             HttpClient httpClient = new HttpClient();
             // ResponseHeadersRead returns once the headers arrive, so the body is read as a stream
             // and progress can be reported while it downloads.
-            HttpResponseMessage response = await httpClient.GetAsync(ProcessUploadURI, HttpCompletionOption.ResponseHeadersRead);
+            HttpResponseMessage response = await httpClient.GetAsync(PreviewURI, HttpCompletionOption.ResponseHeadersRead);
             // An error status goes to the shared error check instead of being copied as the image.
             if (!response.IsSuccessStatusCode && clsCabinetCommon.CheckResponseForError(response, await response.Content.ReadAsStringAsync()))
                 return null;

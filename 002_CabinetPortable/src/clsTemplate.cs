@@ -33,10 +33,10 @@ namespace Cabinet.Portable
             // CabinetServerURL is used exactly as given.
             Uri uri = new Uri(string.Format("{0}/api/template?Token={1}&CabinetID={2}&IsScan={3}", CabinetServerURL, Uri.EscapeDataString(Token), CabinetID, IsScansString));
             HttpResponseMessage Response = await Client.GetAsync(uri);
-            string Post = await Response.Content.ReadAsStringAsync();
+            string responseString = await Response.Content.ReadAsStringAsync();
 
             // A true result means an error, and the caller gets only null with no detail.
-            if (clsCabinetCommon.CheckResponseForError(Response, Post) == true)
+            if (clsCabinetCommon.CheckResponseForError(Response, responseString) == true)
             {
                 return null;
             }
@@ -44,7 +44,7 @@ namespace Cabinet.Portable
             {
                 // The as cast gives null if the result is not a Document, and a JSON body of null
                 // also yields null.
-                return JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.Document)) as Models.TemplateModel.Document;
+                return JsonConvert.DeserializeObject(responseString, typeof(Models.TemplateModel.Document)) as Models.TemplateModel.Document;
             }
         }
 
@@ -60,15 +60,15 @@ namespace Cabinet.Portable
             // any request is made.
             Uri uri = new Uri(string.Format("{0}/api/template?Token={1}&CabinetID={2}&Extension={3}", CabinetServerURL, Uri.EscapeDataString(Token), CabinetID, Extension.ToLower().Trim().Replace(".", "")));
             HttpResponseMessage Response = await Client.GetAsync(uri);
-            string Post = await Response.Content.ReadAsStringAsync();
+            string responseString = await Response.Content.ReadAsStringAsync();
 
-            if (clsCabinetCommon.CheckResponseForError(Response, Post) == true)
+            if (clsCabinetCommon.CheckResponseForError(Response, responseString) == true)
             {
                 return null;
             }
             else
             {
-                return JsonConvert.DeserializeObject(Post, typeof(List<Models.TemplateModel.Document.Template>)) as List<Models.TemplateModel.Document.Template>;
+                return JsonConvert.DeserializeObject(responseString, typeof(List<Models.TemplateModel.Document.Template>)) as List<Models.TemplateModel.Document.Template>;
             }
         }
 
@@ -81,15 +81,15 @@ namespace Cabinet.Portable
             HttpClient Client = new HttpClient();
             Uri uri = new Uri(string.Format("{0}/api/template/GetTemplatesForImportTabSpecific?Token={1}&TabID={2}", CabinetServerURL, Uri.EscapeDataString(Token), TabID));
             HttpResponseMessage Response = await Client.GetAsync(uri);
-            string Post = await Response.Content.ReadAsStringAsync();
+            string responseString = await Response.Content.ReadAsStringAsync();
 
-            if (clsCabinetCommon.CheckResponseForError(Response, Post) == true)
+            if (clsCabinetCommon.CheckResponseForError(Response, responseString) == true)
             {
                 return null;
             }
             else
             {
-                return JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.Document)) as Models.TemplateModel.Document;
+                return JsonConvert.DeserializeObject(responseString, typeof(Models.TemplateModel.Document)) as Models.TemplateModel.Document;
             }
         }
 
@@ -99,27 +99,27 @@ namespace Cabinet.Portable
         public async Task<Models.TemplateModel.DocumentSegments> GetTemplateDataSetAsync(string CabinetServerURL,
             string Token, int TemplateID, int CabinetID, int FolderID, int TabID, string DocType, string Extension, bool IncludeTemplateFile)
         {
-            string tempbool = "false";
+            string IncludeTemplateFileString = "false";
             if (IncludeTemplateFile)
             {
-                tempbool = "true";
+                IncludeTemplateFileString = "true";
             }
 
             HttpClient Client = new HttpClient();
             // Format indexes follow the argument order, not the order in the query: {3} is TabID
             // and {4} is FolderID. DocType and Extension are escaped as given, without the
             // normalising done by the extension overload.
-            Uri uri = new Uri(string.Format("{0}/api/template/GetTemplateDataSet?TemplateID={1}&CabinetID={2}&TabID={3}&FolderID={4}&Type={5}&Extension={6}&Token={7}&IncludeTemplateFile={8}", CabinetServerURL, TemplateID, CabinetID, TabID, FolderID, Uri.EscapeDataString(DocType), Uri.EscapeDataString(Extension), Uri.EscapeDataString(Token), tempbool));
+            Uri uri = new Uri(string.Format("{0}/api/template/GetTemplateDataSet?TemplateID={1}&CabinetID={2}&TabID={3}&FolderID={4}&Type={5}&Extension={6}&Token={7}&IncludeTemplateFile={8}", CabinetServerURL, TemplateID, CabinetID, TabID, FolderID, Uri.EscapeDataString(DocType), Uri.EscapeDataString(Extension), Uri.EscapeDataString(Token), IncludeTemplateFileString));
             HttpResponseMessage Response = await Client.GetAsync(uri);
-            string Post = await Response.Content.ReadAsStringAsync();
+            string responseString = await Response.Content.ReadAsStringAsync();
 
-            if (clsCabinetCommon.CheckResponseForError(Response, Post) == true)
+            if (clsCabinetCommon.CheckResponseForError(Response, responseString) == true)
             {
                 return null;
             }
             else
             {
-                return JsonConvert.DeserializeObject(Post, typeof(Models.TemplateModel.DocumentSegments)) as Models.TemplateModel.DocumentSegments;
+                return JsonConvert.DeserializeObject(responseString, typeof(Models.TemplateModel.DocumentSegments)) as Models.TemplateModel.DocumentSegments;
             }
         }
 
@@ -138,9 +138,9 @@ namespace Cabinet.Portable
             // MangerID fills the ManagerID query field: index {4} is MangerID and {5} is FolderID.
             Uri uri = new Uri(string.Format("{0}/api/template/SetPrePopulatedSegmentValues?Token={1}&CabinetID={2}&TabID={3}&ManagerID={4}&FolderID={5}", CabinetServerURL, Uri.EscapeDataString(Token), CabinetID, TabID, MangerID, FolderID));
             HttpResponseMessage Response = await Client.PutAsync(uri, Content);
-            string Post = await Response.Content.ReadAsStringAsync();
+            string responseString = await Response.Content.ReadAsStringAsync();
 
-            if (clsCabinetCommon.CheckResponseForError(Response, Post) == true)
+            if (clsCabinetCommon.CheckResponseForError(Response, responseString) == true)
             {
                 return null;
             }
@@ -148,7 +148,7 @@ namespace Cabinet.Portable
             {
                 // The returned segments are new objects built from the response body, separate
                 // from the list that was sent.
-                return JsonConvert.DeserializeObject(Post, typeof(List<Models.TemplateModel.DocumentSegments.Segment>)) as List<Models.TemplateModel.DocumentSegments.Segment>;
+                return JsonConvert.DeserializeObject(responseString, typeof(List<Models.TemplateModel.DocumentSegments.Segment>)) as List<Models.TemplateModel.DocumentSegments.Segment>;
             }
         }
     }
