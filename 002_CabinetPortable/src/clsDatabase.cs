@@ -22,7 +22,7 @@ namespace Cabinet.Portable
                 Uri CabinetURL;
                 HttpResponseMessage response;
                 string resultJson;
-                int AcceptedCode;
+                int StatusCode;
 
                 httpClient = new HttpClient();
 
@@ -34,8 +34,8 @@ namespace Cabinet.Portable
 
                 // Status codes below 300 count as success, while 302, 404 or 500 all throw the
                 // same generic exception, and the response text read above is not included in it.
-                AcceptedCode = (int)response.StatusCode;
-                if (AcceptedCode < 300)
+                StatusCode = (int)response.StatusCode;
+                if (StatusCode < 300)
                 {
                     return (DatabaseModel[])JsonConvert.DeserializeObject(resultJson, typeof(DatabaseModel[]));
                 }

@@ -99,7 +99,6 @@ namespace Cabinet.Portable
 
             var response = await client.PostAsync(uri, content);
 
-
             var responseMessage = await response.Content.ReadAsStringAsync();
             // Unlike AddLogEntry, the status code is not tested here, so an error status leads to
             // 0 only if the check flags it.
